@@ -293,7 +293,7 @@ using System.Xml.Xsl;
 
                                 // tid and the "0" arguments are the same for every call.
                                 bool UUrow = ClsDb.Ot_PlSetup_Update(Session["CoNo"].ToString(),  AdminLevel , mGT , num, cid, ltype, cval, tid, 
-                                  temp,  ctemp,  ttemp, ctempMsg, showstop,ShowDependStop, out tmValue);
+                                  temp,  ctemp,  ttemp, ctempMsg, showstop,ShowDependStop, ref tmValue);
                                 // Only cells whose update succeeded are redrawn. tmValue takes the
                                 // place the stop flag has in tmplshow.
                                 if (UUrow)

@@ -264,7 +264,7 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
                     }
                     tmp_TmTypeId = tmy.Substring(0, tmy.IndexOf("$"));
                     tmp_TmTypePl = tmy.Substring(tmy.IndexOf("$") + 1);
-                    if (objSetupClass.Ot_PlSetup_Update(Session["CoNo"].ToString(), tmp_SetupLevel, mGT, tmp_tmID, tmp_TmTypeId, mChipChoose, tmp_TmTypePl, tmp_TmTypeStop, tmp_tmplfrom, tmp_tmplto, tmp_TmTypeStopFrom, tmp_TmTypeStopto, tmp_TmTypePla, ref tmp_strOut))
+                    if (objSetupClass.Ot_PlSetup_Update(Session["CoNo"].ToString(), tmp_SetupLevel, mGT, tmp_tmID, tmp_TmTypeId, mChipChoose, tmp_TmTypePl, tmp_TmTypeStop, tmp_tmplfrom, tmp_tmplto, tmp_TmTypeStopFrom, tmp_TmTypeStopto, tmp_TmTypePla, "0", ref tmp_strOut))
                     {
                         // Here the TS cell is found by type id, while tmplshow finds it by
                         // caption. The two must name the same TS0–TS54 control.

@@ -12,6 +12,7 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
     /// Used when the query string has no classid.
     /// </summary>
     public string mclassid="50";
+    private OleDbConnection myConnection;
     private string mGT = "";
 
     protected void Page_Load(object sender, EventArgs e)

@@ -284,7 +284,7 @@ using System.Xml.Xsl;
 
                                 // tid and the "0" values are fixed for every call.
                                 bool UUrow = ClsDb.Ot_PlSetup_Update(Session["CoNo"].ToString(),AdminLevel, mGT, num, cid, typeflag, cval, tid,
-                                    temp, ctemp, ttemp, ctempMsg, showstop, ShowDependStop, out tmValue);
+                                    temp, ctemp, ttemp, ctempMsg, showstop, ShowDependStop, ref tmValue);
                                 // Only a successful update redraws its cell, with tmValue where
                                 // tmplshow passes the stop flag.
                                 if (UUrow)

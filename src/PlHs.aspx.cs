@@ -270,7 +270,7 @@ public partial class adminZ_WebOter_PlHs : System.Web.UI.Page {
                             // value returned by the one before it. Only the first update gets "0",
                             // which means the order of items matters.
                             bool mup = mdata.Ot_PlSetup_Update(Session["CoNo"].ToString(), mAdminLevel
-                                , mGT, tmid, mTmTypeCaption, ltype, tmpctemp, tmHideStop, tmlae, tmstep, mwinmax, mwinmin_1, mwinmin_2, mwinmin_3, out tmHideStop);
+                                , mGT, tmid, mTmTypeCaption, ltype, tmpctemp, tmHideStop, tmlae, tmstep, mwinmax, mwinmin_1, mwinmin_2, mwinmin_3, ref tmHideStop);
                             if (mup) {
                                 HtmlTableCell mTS = (HtmlTableCell)FindControl("TS" + mTmTypeCaption);
                                 mdata.PlSetup_Edit_Show(mAdminLevel, mTS, mTmTypeCaption, tmHideStop, tmpctemp, tmPlEdit);

@@ -3,7 +3,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using ClassLibrary;
 using System.Data.OleDb;
 
 public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page

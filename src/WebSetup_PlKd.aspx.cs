@@ -276,7 +276,7 @@ public partial class adminZ_WebOter_WebSetup_PlKd : System.Web.UI.Page
                         {
                             tWagerInTmType = valNoClass.Substring(0, valNoClass.IndexOf("$"));
                             tWagerOdd = valNoClass.Substring(valNoClass.IndexOf("$") + 1);
-                            bool updfg = mclsd.Ot_PlSetup_Update(Session["CoNo"].ToString(), level, mGT, tWagerInGtype, tWagerInTmType, ltype, tWagerOdd, tWagerIntmValue, WagerInDiv1If1, WagerInDiv2If1, WagerInDiv1If2, WagerInDiv2If2, WagerInDiv1If3, WagerInDiv2If3, out TmManAvli);
+                            bool updfg = mclsd.Ot_PlSetup_Update(Session["CoNo"].ToString(), level, mGT, tWagerInGtype, tWagerInTmType, ltype, tWagerOdd, tWagerIntmValue, WagerInDiv1If1, WagerInDiv2If1, WagerInDiv1If2, WagerInDiv2If2, WagerInDiv1If3, WagerInDiv2If3, ref TmManAvli);
                             // Only successful updates redraw their cell, using the TmManAvli value
                             // returned by Ot_PlSetup_Update.
                             if (updfg)

@@ -1,0 +1,179 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Pl2dw.aspx.cs" Inherits="adminZ_WebOter_Pl2dw" %>
+<%@ Register Src="WebSetup_Pl_MenuToolsBar.ascx" TagName="WebSetup_Pl_MenuToolsBar" TagPrefix="uc1" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta charset="utf-8" />
+    <title>二字定位赔率</title>
+    <link href="Pl.css" rel="stylesheet" type="text/css" />
+    <script type="text/javascript" src="Pl.js"></script>
+    <script type="text/javascript">var mclassid = '<%= mclassid %>';</script>
+</head>
+<body>
+<form id="form1" runat="server">
+<uc1:WebSetup_Pl_MenuToolsBar ID="WebSetup_Pl_MenuToolsBar" runat="server" />
+<table cellpadding="3">
+    <tr>
+        <td>赔率级别 <select id="ltype" runat="server" onchange="plReload('ltype', this.value)"><option value="LA">A</option><option value="LB">B</option><option value="LC">C</option><option value="LD">D</option><option value="LE">E</option><option value="LF">F</option><option value="LG">G</option></select></td>
+        <td>显示 <select id="pct" runat="server" onchange="plReload('pct', this.value)"><option value="0">注数/金额</option><option value="1">注数</option><option value="2">金额</option></select></td>
+        <td>现在 <asp:Label ID="LabNowDate" runat="server" /></td>
+        <td>期号</td>
+        <td id="Labtmwinno" runat="server"></td>
+        <td>截止</td>
+        <td id="Labtmwindate" runat="server"></td>
+    </tr>
+</table>
+<div><a id="page1" runat="server" href="javascript:plReload('classid', '30')">佰拾定位</a> <a id="page2" runat="server" href="javascript:plReload('classid', '31')">佰个定位</a> <a id="page3" runat="server" href="javascript:plReload('classid', '32')">拾个定位</a> <asp:Label ID="LabCaption" runat="server" /></div>
+<table id="TSetupPl" runat="server">
+    <tr>
+        <td>
+            <input type="text" id="WagerTxt" runat="server" style="display: none" />
+            <input type="submit" id="SubTmpl" runat="server" value="提交赔率" onserverclick="ButOk_Click" />
+        </td>
+    </tr>
+</table>
+<table id="glist_table" runat="server" border="1" cellspacing="0" cellpadding="2">
+    <tr>
+        <td>0</td><td id="TS0" runat="server"></td><td><asp:HyperLink ID="HL0" runat="server" /></td>
+        <td>1</td><td id="TS1" runat="server"></td><td><asp:HyperLink ID="HL1" runat="server" /></td>
+        <td>2</td><td id="TS2" runat="server"></td><td><asp:HyperLink ID="HL2" runat="server" /></td>
+        <td>3</td><td id="TS3" runat="server"></td><td><asp:HyperLink ID="HL3" runat="server" /></td>
+        <td>4</td><td id="TS4" runat="server"></td><td><asp:HyperLink ID="HL4" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>5</td><td id="TS5" runat="server"></td><td><asp:HyperLink ID="HL5" runat="server" /></td>
+        <td>6</td><td id="TS6" runat="server"></td><td><asp:HyperLink ID="HL6" runat="server" /></td>
+        <td>7</td><td id="TS7" runat="server"></td><td><asp:HyperLink ID="HL7" runat="server" /></td>
+        <td>8</td><td id="TS8" runat="server"></td><td><asp:HyperLink ID="HL8" runat="server" /></td>
+        <td>9</td><td id="TS9" runat="server"></td><td><asp:HyperLink ID="HL9" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>10</td><td id="TS10" runat="server"></td><td><asp:HyperLink ID="HL10" runat="server" /></td>
+        <td>11</td><td id="TS11" runat="server"></td><td><asp:HyperLink ID="HL11" runat="server" /></td>
+        <td>12</td><td id="TS12" runat="server"></td><td><asp:HyperLink ID="HL12" runat="server" /></td>
+        <td>13</td><td id="TS13" runat="server"></td><td><asp:HyperLink ID="HL13" runat="server" /></td>
+        <td>14</td><td id="TS14" runat="server"></td><td><asp:HyperLink ID="HL14" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>15</td><td id="TS15" runat="server"></td><td><asp:HyperLink ID="HL15" runat="server" /></td>
+        <td>16</td><td id="TS16" runat="server"></td><td><asp:HyperLink ID="HL16" runat="server" /></td>
+        <td>17</td><td id="TS17" runat="server"></td><td><asp:HyperLink ID="HL17" runat="server" /></td>
+        <td>18</td><td id="TS18" runat="server"></td><td><asp:HyperLink ID="HL18" runat="server" /></td>
+        <td>19</td><td id="TS19" runat="server"></td><td><asp:HyperLink ID="HL19" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>20</td><td id="TS20" runat="server"></td><td><asp:HyperLink ID="HL20" runat="server" /></td>
+        <td>21</td><td id="TS21" runat="server"></td><td><asp:HyperLink ID="HL21" runat="server" /></td>
+        <td>22</td><td id="TS22" runat="server"></td><td><asp:HyperLink ID="HL22" runat="server" /></td>
+        <td>23</td><td id="TS23" runat="server"></td><td><asp:HyperLink ID="HL23" runat="server" /></td>
+        <td>24</td><td id="TS24" runat="server"></td><td><asp:HyperLink ID="HL24" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>25</td><td id="TS25" runat="server"></td><td><asp:HyperLink ID="HL25" runat="server" /></td>
+        <td>26</td><td id="TS26" runat="server"></td><td><asp:HyperLink ID="HL26" runat="server" /></td>
+        <td>27</td><td id="TS27" runat="server"></td><td><asp:HyperLink ID="HL27" runat="server" /></td>
+        <td>28</td><td id="TS28" runat="server"></td><td><asp:HyperLink ID="HL28" runat="server" /></td>
+        <td>29</td><td id="TS29" runat="server"></td><td><asp:HyperLink ID="HL29" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>30</td><td id="TS30" runat="server"></td><td><asp:HyperLink ID="HL30" runat="server" /></td>
+        <td>31</td><td id="TS31" runat="server"></td><td><asp:HyperLink ID="HL31" runat="server" /></td>
+        <td>32</td><td id="TS32" runat="server"></td><td><asp:HyperLink ID="HL32" runat="server" /></td>
+        <td>33</td><td id="TS33" runat="server"></td><td><asp:HyperLink ID="HL33" runat="server" /></td>
+        <td>34</td><td id="TS34" runat="server"></td><td><asp:HyperLink ID="HL34" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>35</td><td id="TS35" runat="server"></td><td><asp:HyperLink ID="HL35" runat="server" /></td>
+        <td>36</td><td id="TS36" runat="server"></td><td><asp:HyperLink ID="HL36" runat="server" /></td>
+        <td>37</td><td id="TS37" runat="server"></td><td><asp:HyperLink ID="HL37" runat="server" /></td>
+        <td>38</td><td id="TS38" runat="server"></td><td><asp:HyperLink ID="HL38" runat="server" /></td>
+        <td>39</td><td id="TS39" runat="server"></td><td><asp:HyperLink ID="HL39" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>40</td><td id="TS40" runat="server"></td><td><asp:HyperLink ID="HL40" runat="server" /></td>
+        <td>41</td><td id="TS41" runat="server"></td><td><asp:HyperLink ID="HL41" runat="server" /></td>
+        <td>42</td><td id="TS42" runat="server"></td><td><asp:HyperLink ID="HL42" runat="server" /></td>
+        <td>43</td><td id="TS43" runat="server"></td><td><asp:HyperLink ID="HL43" runat="server" /></td>
+        <td>44</td><td id="TS44" runat="server"></td><td><asp:HyperLink ID="HL44" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>45</td><td id="TS45" runat="server"></td><td><asp:HyperLink ID="HL45" runat="server" /></td>
+        <td>46</td><td id="TS46" runat="server"></td><td><asp:HyperLink ID="HL46" runat="server" /></td>
+        <td>47</td><td id="TS47" runat="server"></td><td><asp:HyperLink ID="HL47" runat="server" /></td>
+        <td>48</td><td id="TS48" runat="server"></td><td><asp:HyperLink ID="HL48" runat="server" /></td>
+        <td>49</td><td id="TS49" runat="server"></td><td><asp:HyperLink ID="HL49" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>50</td><td id="TS50" runat="server"></td><td><asp:HyperLink ID="HL50" runat="server" /></td>
+        <td>51</td><td id="TS51" runat="server"></td><td><asp:HyperLink ID="HL51" runat="server" /></td>
+        <td>52</td><td id="TS52" runat="server"></td><td><asp:HyperLink ID="HL52" runat="server" /></td>
+        <td>53</td><td id="TS53" runat="server"></td><td><asp:HyperLink ID="HL53" runat="server" /></td>
+        <td>54</td><td id="TS54" runat="server"></td><td><asp:HyperLink ID="HL54" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>55</td><td id="TS55" runat="server"></td><td><asp:HyperLink ID="HL55" runat="server" /></td>
+        <td>56</td><td id="TS56" runat="server"></td><td><asp:HyperLink ID="HL56" runat="server" /></td>
+        <td>57</td><td id="TS57" runat="server"></td><td><asp:HyperLink ID="HL57" runat="server" /></td>
+        <td>58</td><td id="TS58" runat="server"></td><td><asp:HyperLink ID="HL58" runat="server" /></td>
+        <td>59</td><td id="TS59" runat="server"></td><td><asp:HyperLink ID="HL59" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>60</td><td id="TS60" runat="server"></td><td><asp:HyperLink ID="HL60" runat="server" /></td>
+        <td>61</td><td id="TS61" runat="server"></td><td><asp:HyperLink ID="HL61" runat="server" /></td>
+        <td>62</td><td id="TS62" runat="server"></td><td><asp:HyperLink ID="HL62" runat="server" /></td>
+        <td>63</td><td id="TS63" runat="server"></td><td><asp:HyperLink ID="HL63" runat="server" /></td>
+        <td>64</td><td id="TS64" runat="server"></td><td><asp:HyperLink ID="HL64" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>65</td><td id="TS65" runat="server"></td><td><asp:HyperLink ID="HL65" runat="server" /></td>
+        <td>66</td><td id="TS66" runat="server"></td><td><asp:HyperLink ID="HL66" runat="server" /></td>
+        <td>67</td><td id="TS67" runat="server"></td><td><asp:HyperLink ID="HL67" runat="server" /></td>
+        <td>68</td><td id="TS68" runat="server"></td><td><asp:HyperLink ID="HL68" runat="server" /></td>
+        <td>69</td><td id="TS69" runat="server"></td><td><asp:HyperLink ID="HL69" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>70</td><td id="TS70" runat="server"></td><td><asp:HyperLink ID="HL70" runat="server" /></td>
+        <td>71</td><td id="TS71" runat="server"></td><td><asp:HyperLink ID="HL71" runat="server" /></td>
+        <td>72</td><td id="TS72" runat="server"></td><td><asp:HyperLink ID="HL72" runat="server" /></td>
+        <td>73</td><td id="TS73" runat="server"></td><td><asp:HyperLink ID="HL73" runat="server" /></td>
+        <td>74</td><td id="TS74" runat="server"></td><td><asp:HyperLink ID="HL74" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>75</td><td id="TS75" runat="server"></td><td><asp:HyperLink ID="HL75" runat="server" /></td>
+        <td>76</td><td id="TS76" runat="server"></td><td><asp:HyperLink ID="HL76" runat="server" /></td>
+        <td>77</td><td id="TS77" runat="server"></td><td><asp:HyperLink ID="HL77" runat="server" /></td>
+        <td>78</td><td id="TS78" runat="server"></td><td><asp:HyperLink ID="HL78" runat="server" /></td>
+        <td>79</td><td id="TS79" runat="server"></td><td><asp:HyperLink ID="HL79" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>80</td><td id="TS80" runat="server"></td><td><asp:HyperLink ID="HL80" runat="server" /></td>
+        <td>81</td><td id="TS81" runat="server"></td><td><asp:HyperLink ID="HL81" runat="server" /></td>
+        <td>82</td><td id="TS82" runat="server"></td><td><asp:HyperLink ID="HL82" runat="server" /></td>
+        <td>83</td><td id="TS83" runat="server"></td><td><asp:HyperLink ID="HL83" runat="server" /></td>
+        <td>84</td><td id="TS84" runat="server"></td><td><asp:HyperLink ID="HL84" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>85</td><td id="TS85" runat="server"></td><td><asp:HyperLink ID="HL85" runat="server" /></td>
+        <td>86</td><td id="TS86" runat="server"></td><td><asp:HyperLink ID="HL86" runat="server" /></td>
+        <td>87</td><td id="TS87" runat="server"></td><td><asp:HyperLink ID="HL87" runat="server" /></td>
+        <td>88</td><td id="TS88" runat="server"></td><td><asp:HyperLink ID="HL88" runat="server" /></td>
+        <td>89</td><td id="TS89" runat="server"></td><td><asp:HyperLink ID="HL89" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>90</td><td id="TS90" runat="server"></td><td><asp:HyperLink ID="HL90" runat="server" /></td>
+        <td>91</td><td id="TS91" runat="server"></td><td><asp:HyperLink ID="HL91" runat="server" /></td>
+        <td>92</td><td id="TS92" runat="server"></td><td><asp:HyperLink ID="HL92" runat="server" /></td>
+        <td>93</td><td id="TS93" runat="server"></td><td><asp:HyperLink ID="HL93" runat="server" /></td>
+        <td>94</td><td id="TS94" runat="server"></td><td><asp:HyperLink ID="HL94" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>95</td><td id="TS95" runat="server"></td><td><asp:HyperLink ID="HL95" runat="server" /></td>
+        <td>96</td><td id="TS96" runat="server"></td><td><asp:HyperLink ID="HL96" runat="server" /></td>
+        <td>97</td><td id="TS97" runat="server"></td><td><asp:HyperLink ID="HL97" runat="server" /></td>
+        <td>98</td><td id="TS98" runat="server"></td><td><asp:HyperLink ID="HL98" runat="server" /></td>
+        <td>99</td><td id="TS99" runat="server"></td><td><asp:HyperLink ID="HL99" runat="server" /></td>
+    </tr>
+</table>
+</form>
+</body>
+</html>

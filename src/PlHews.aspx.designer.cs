@@ -1,0 +1,26 @@
+public partial class adminZ_MWebOter_WebSetup_PlHews {
+    
+    protected global::adminZ_MWebOter_WebSetup_Pl_MenuToolsBar WebSetup_Pl_MenuToolsBar;
+    
+    protected global::System.Web.UI.WebControls.Label LabNowDate;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlTableCell Labtmwindate;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlTableCell Labtmwinno;
+    
+    protected global::System.Web.UI.WebControls.Label LabCaption;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlAnchor page1;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlAnchor page2;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlAnchor page3;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlAnchor page4;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlInputText WagerTxt;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlTable TSetupPl;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlTable glist_table;
+}
