@@ -59,6 +59,19 @@ public class ListenerWorkerRequest : SimpleWorkerRequest
         body = input.ToArray();
     }
 
+    // The base class takes a page's first folder for the page itself, so a file in a folder
+    // (images/1.gif) is given by its whole path.
+    public override string GetUriPath() { return context.Request.Url.AbsolutePath; }
+
+    public override string GetFilePath() { return context.Request.Url.AbsolutePath; }
+
+    public override string GetPathInfo() { return ""; }
+
+    public override string GetFilePathTranslated()
+    {
+        return Path.Combine(HttpRuntime.AppDomainAppPath, context.Request.Url.AbsolutePath.TrimStart('/'));
+    }
+
     public override string GetHttpVerbName() { return context.Request.HttpMethod; }
 
     public override string GetHttpVersion() { return "HTTP/" + context.Request.ProtocolVersion; }

@@ -31,6 +31,14 @@ public class Pl1zTests
         Assert.Contains("<td id=\"Labtmwindate\">12-31<br>20:30</td>", page);
     }
 
+    [Fact]
+    public void TheSharedFilesAreServed()
+    {
+        Browser browser = new Browser(site);
+        Assert.Contains("function addition(caption, step)", browser.Get("Pl.js"));
+        Assert.StartsWith("GIF89a", browser.Get("images/2.gif"));
+    }
+
     [Theory]
     [InlineData("admin", "wrong")]
     [InlineData("", "")]
