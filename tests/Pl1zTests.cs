@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 /// <summary>
@@ -112,6 +114,21 @@ public class Pl1zTests
         string url = "Pl1z.aspx?gt=d3&ltype=LA&pct=0";
         Assert.Contains("赔率提交完成", browser.Submit(url, "01@6$9,5;#"));
         Assert.Equal(("9.86", "show_Pl"), Browser.Cell(browser.Get(url), "6"));
+    }
+
+    [Fact]
+    public void ADatabaseErrorShowsAsAnAlert()
+    {
+        string view = Array.Find(File.ReadAllLines(Path.Combine(site.Root, "src", "App_Data", "schema.sql")), line => line.StartsWith("CREATE VIEW v_d3type_c "));
+        try
+        {
+            site.Sql("DROP VIEW v_d3type_c;");
+            Assert.Matches("alert\\('提示信息！ [^'\\n]*no such table: v_d3type_c[^'\\n]*'\\)", Admin().Get("Pl1z.aspx?gt=d3&ltype=LC&pct=0"));
+        }
+        finally
+        {
+            site.Sql(view);
+        }
     }
 
     [Fact]
