@@ -108,12 +108,13 @@ public class Pl1zTests
     }
 
     [Fact]
-    public void ANonNumberIsRefused()
+    public void ANonNumberOrAnUnknownTypeIsRefused()
     {
         Browser browser = Admin();
         string url = "Pl1z.aspx?gt=d3&ltype=LA&pct=0";
         Assert.Contains("赔率提交完成", browser.Submit(url, "01@6$9,5;#"));
         Assert.Equal(("9.86", "show_Pl"), Browser.Cell(browser.Get(url), "6"));
+        Assert.Contains("赔率提交完成", browser.Submit(url, "01@99$9.5;#"));
     }
 
     [Fact]
