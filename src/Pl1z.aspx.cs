@@ -319,6 +319,13 @@ using System.Xml.Xsl;
             {
                 Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
             }
+            finally
+            {
+                if (myConnection != null)
+                {
+                    myConnection.Close();
+                }
+            }
 
         }
     }

@@ -276,6 +276,13 @@ public partial class adminZ_WebOter_Pl2dw : System.Web.UI.Page
         {
             Response.Write("<script>alert('错误信息！ " + other1.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
+        finally
+        {
+            if (myConnection != null)
+            {
+                myConnection.Close();
+            }
+        }
     }//ButOk_Click()
 #endregion
 }//partial

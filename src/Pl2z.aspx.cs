@@ -285,5 +285,12 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
         {
             Response.Write("<script>alert('错误信息！ " + f.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
+        finally
+        {
+            if (myConnection != null)
+            {
+                myConnection.Close();
+            }
+        }
     }
 }

@@ -306,5 +306,12 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
         {
             Response.Write("<script>alert('错误信息！ " + Ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
+        finally
+        {
+            if (myConnection != null)
+            {
+                myConnection.Close();
+            }
+        }
     }
 }

@@ -365,5 +365,12 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
                  + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ")
                  + "')</script>");
         }
+        finally
+        {
+            if (myConnection != null)
+            {
+                myConnection.Close();
+            }
+        }
     }
 }

@@ -109,6 +109,7 @@ using System.Xml.Xsl;
         /// </summary>
         private void tmplshow(string tmClassId)
         {
+            OleDbDataReader MyReader = null;
             try
             {
                 string sqlword = "";
@@ -188,7 +189,7 @@ using System.Xml.Xsl;
 
                 // ButOk_Click uses the same "0.01" so redrawn cells match the first render.
                 string tmMaxLimit = "0.01";
-                OleDbDataReader MyReader = myDataadapter.ExecuteReader();
+                MyReader = myDataadapter.ExecuteReader();
 
                 string AdminLevel = Session["AdminLevel"].ToString();
                 ClsDataManage ClsDb = new ClsDataManage(Application["TimeZone"].ToString());
@@ -219,6 +220,13 @@ using System.Xml.Xsl;
             catch (Exception ex)
             {
                 Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            }
+            finally
+            {
+                if (MyReader != null)
+                {
+                    MyReader.Close();
+                }
             }
 
         }
@@ -309,6 +317,13 @@ using System.Xml.Xsl;
             catch (Exception ex)
             {
                 Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            }
+            finally
+            {
+                if (myConnection != null)
+                {
+                    myConnection.Close();
+                }
             }
 
         }

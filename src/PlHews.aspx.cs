@@ -332,5 +332,12 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
         {
             Response.Write("<script>alert('错误信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
+        finally
+        {
+            if (myConnection != null)
+            {
+                myConnection.Close();
+            }
+        }
     }
 }

@@ -294,5 +294,10 @@ public partial class adminZ_WebOter_PlHs : System.Web.UI.Page {
         catch (Exception err) {
             Response.Write("<script>alert('错误信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
+        finally {
+            if (myConnection != null) {
+                myConnection.Close();
+            }
+        }
     }
 }

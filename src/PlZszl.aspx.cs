@@ -208,6 +208,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
     /// </summary>
     private void tmplshow(string tmClassId,string vtmClass)
     {
+        OleDbDataReader myDataReader = null;
         try
         {
             string vTmTypeId ="";
@@ -295,7 +296,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
                     lPlValue = "5";
                     break;
             }
-            OleDbDataReader myDataReader = myCommand.ExecuteReader();
+            myDataReader = myCommand.ExecuteReader();
 
             string AdminLevel = Session["AdminLevel"].ToString();
             ClsDataManage OTDataMange = new ClsDataManage(Application["TimeZone"].ToString());
@@ -328,6 +329,13 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
         catch (Exception ex)
         {
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            if (myDataReader != null)
+            {
+                myDataReader.Close();
+            }
         }
     }
 
@@ -555,6 +563,13 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
         {
             Response.Write("<script>alert('错误信息！ " + Ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
+        finally
+        {
+            if (myConnection != null)
+            {
+                myConnection.Close();
+            }
+        }
 
     }
 
@@ -586,13 +601,13 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             switch (vTmType)
             {
                 case "LA":
-                    f = "TmTypePl";
+                    f = "TmTypePlA";
                     // Level A takes the entered value, and every other level takes that value plus
                     // its own offset.
                     myWhere = "TmTypePlA =" + tmplfld + ",TmTypePlA_b =" + tmplfld + "+(" + lPlBValue + "),TmTypePlA_c =" + tmplfld + "+(" + lPlCValue + "),TmTypePlA_d =" + tmplfld + "+(" + lPlDValue + "),TmTypePlA_e =" + tmplfld + "+(" + lPlEValue + "),TmTypePlA_f =" + tmplfld + "+(" + lPlFValue + "),TmTypePlA_g =" + tmplfld + "+(" + lPlGValue + ") ";
                     break;
                 case "LB":
-                    f = "TmTypePl_b";
+                    f = "TmTypePlA_b";
                     // For levels B to G the entered value belongs to the selected level. A becomes
                     // value minus the selected offset, and each level X becomes value + (offset X
                     // - selected offset). With LB, value 9.5, B offset 0.2 and C offset 0.4, this
@@ -600,23 +615,23 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
                     myWhere = "TmTypePlA =" + tmplfld + "-(" + lPlBValue + "),TmTypePlA_b =" + tmplfld + "+(" + lPlBValue + "-" + lPlBValue + "),TmTypePlA_c =" + tmplfld + "+(" + lPlCValue + "-" + lPlBValue + "),TmTypePlA_d =" + tmplfld + "+(" + lPlDValue + "-" + lPlBValue + "),TmTypePlA_E =" + tmplfld + "+(" + lPlEValue + "-" + lPlBValue + "),TmTypePlA_F =" + tmplfld + "+(" + lPlFValue + "-" + lPlBValue + "),TmTypePlA_G =" + tmplfld + "+(" + lPlGValue + "-" + lPlBValue + ") ";
                     break;
                 case "LC":
-                    f = "TmTypePl_c";
+                    f = "TmTypePlA_c";
                     myWhere = "TmTypePlA =" + tmplfld + "-(" + lPlCValue + "),TmTypePlA_b =" + tmplfld + "+(" + lPlBValue + "-" + lPlCValue + "),TmTypePlA_c =" + tmplfld + "+(" + lPlCValue + "-" + lPlCValue + "),TmTypePlA_d =" + tmplfld + "+(" + lPlDValue + "-" + lPlCValue + "),TmTypePlA_E =" + tmplfld + "+(" + lPlEValue + "-" + lPlCValue + "),TmTypePlA_F =" + tmplfld + "+(" + lPlFValue + "-" + lPlCValue + "),TmTypePlA_G =" + tmplfld + "+(" + lPlGValue + "-" + lPlCValue + ") ";
                     break;
                 case "LD":
-                    f = "TmTypePl_d";
+                    f = "TmTypePlA_d";
                     myWhere = "TmTypePlA =" + tmplfld + "-(" + lPlDValue + "),TmTypePlA_b =" + tmplfld + "+(" + lPlBValue + "-" + lPlDValue + "),TmTypePlA_c =" + tmplfld + "+(" + lPlCValue + "-" + lPlDValue + "),TmTypePlA_d =" + tmplfld + "+(" + lPlDValue + "-" + lPlDValue + "),TmTypePlA_E =" + tmplfld + "+(" + lPlEValue + "-" + lPlDValue + "),TmTypePlA_F =" + tmplfld + "+(" + lPlFValue + "-" + lPlDValue + "),TmTypePlA_G =" + tmplfld + "+(" + lPlGValue + "-" + lPlDValue + ") ";
                     break;
                 case "LE":
-                    f = "TmTypePl_E";
+                    f = "TmTypePlA_E";
                     myWhere = "TmTypePlA =" + tmplfld + "-(" + lPlEValue + "),TmTypePlA_b =" + tmplfld + "+(" + lPlBValue + "-" + lPlEValue + "),TmTypePlA_c =" + tmplfld + "+(" + lPlCValue + "-" + lPlEValue + "),TmTypePlA_d =" + tmplfld + "+(" + lPlDValue + "-" + lPlEValue + "),TmTypePlA_E =" + tmplfld + "+(" + lPlEValue + "-" + lPlEValue + "),TmTypePlA_F =" + tmplfld + "+(" + lPlFValue + "-" + lPlEValue + "),TmTypePlA_G =" + tmplfld + "+(" + lPlGValue + "-" + lPlEValue + ") ";
                     break;
                 case "LF":
-                    f = "TmTypePl_F";
+                    f = "TmTypePlA_F";
                     myWhere = "TmTypePlA =" + tmplfld + "-(" + lPlFValue + "),TmTypePlA_b =" + tmplfld + "+(" + lPlBValue + "-" + lPlFValue + "),TmTypePlA_c =" + tmplfld + "+(" + lPlCValue + "-" + lPlFValue + "),TmTypePlA_d =" + tmplfld + "+(" + lPlDValue + "-" + lPlFValue + "),TmTypePlA_E =" + tmplfld + "+(" + lPlEValue + "-" + lPlFValue + "),TmTypePlA_F =" + tmplfld + "+(" + lPlFValue + "-" + lPlFValue + "),TmTypePlA_G =" + tmplfld + "+(" + lPlGValue + "-" + lPlFValue + ") ";
                     break;
                 case "LG":
-                    f = "TmTypePl_G";
+                    f = "TmTypePlA_G";
                     myWhere = "TmTypePlA =" + tmplfld + "-(" + lPlGValue + "),TmTypePlA_b =" + tmplfld + "+(" + lPlBValue + "-" + lPlGValue + "),TmTypePlA_c =" + tmplfld + "+(" + lPlCValue + "-" + lPlGValue + "),TmTypePlA_d =" + tmplfld + "+(" + lPlDValue + "-" + lPlGValue + "),TmTypePlA_E =" + tmplfld + "+(" + lPlEValue + "-" + lPlGValue + "),TmTypePlA_F =" + tmplfld + "+(" + lPlFValue + "-" + lPlGValue + "),TmTypePlA_G =" + tmplfld + "+(" + lPlGValue + "-" + lPlGValue + ") ";
                     break;
             }

@@ -300,5 +300,12 @@ public partial class adminZ_WebOter_WebSetup_PlKd : System.Web.UI.Page
         {
             Response.Write("<script>alert('" + "错误信息！ " + ExMessage.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
+        finally
+        {
+            if (myConnection != null)
+            {
+                myConnection.Close();
+            }
+        }
     }
 }
