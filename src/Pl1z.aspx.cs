@@ -82,7 +82,7 @@ using System.Xml.Xsl;
                 }
                 if (!String.IsNullOrEmpty(Request.QueryString["classid"]))
                 {
-                    mclassid = Request.QueryString["classid"].ToString();
+                    mclassid = Request.QueryString["classid"];
                 }
                 // This is opened and closed on every request, postbacks included. ButOk_Click runs
                 // after Page_Load and reopens it.
@@ -186,18 +186,18 @@ using System.Xml.Xsl;
 
 
                 }
-                OleDbCommand myDataadapter = new System.Data.OleDb.OleDbCommand
+                OleDbCommand myCommand = new System.Data.OleDb.OleDbCommand
                     ( "SELECT  TmTypeCaption,tmje,tmNumber,TmTypePl, TmTypePla,  TmTypeId, TmClassId,TmTypeValue ,TmTypeStop "
                     + "  FROM  " + sqlword + " WHERE tmClassId = ?  and  cono = ?  ORDER By TmTypeCaption ", myConnection);
                 // OLE DB binds ? by position, so these two calls must keep the WHERE clause order.
                 // The @names play no part in matching.
-                myDataadapter.Parameters.AddWithValue("@tmClassId", tmClassId);
-                myDataadapter.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
+                myCommand.Parameters.AddWithValue("@tmClassId", tmClassId);
+                myCommand.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
 
 
                 // ButOk_Click passes the same "0.1" so a redrawn cell matches the first render.
-                string tmMaxLimit = "0.1";
-                OleDbDataReader MyReader = myDataadapter.ExecuteReader();
+                string step = "0.1";
+                OleDbDataReader MyReader = myCommand.ExecuteReader();
 
                 string AdminLevel = Session["AdminLevel"].ToString();
                 ClsDataManage ClsDb = new ClsDataManage(Application["TimeZone"].ToString());
@@ -207,7 +207,7 @@ using System.Xml.Xsl;
                 {
                     // Every caption returned needs an HL and a TS control on the page. Without
                     // one, FindControl gives null and the exception stops all later rows.
-                    System.Web.UI.WebControls.HyperLink MoneyBt = (System.Web.UI.WebControls.HyperLink)this.FindControl("HL" + MyReader["TmTypeCaption"].ToString());
+                    HyperLink MoneyBt = (HyperLink)this.FindControl("HL" + MyReader["TmTypeCaption"].ToString());
                     // Reset to "0" before PlSetup_Money_Show fills it.
                     MoneyBt.Text = "0";
                     string TmTypeCaption = MyReader["TmTypeCaption"].ToString();
@@ -216,7 +216,7 @@ using System.Xml.Xsl;
                     // parse uses the current culture, and an empty column throws FormatException.
                     string tmTypePl = decimal.Parse(MyReader["TmTypePl"].ToString()).ToString("0.###");
                     HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + TmTypeCaption);
-                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, TmTypeCaption, tmTypeStop, tmTypePl, tmMaxLimit);
+                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, TmTypeCaption, tmTypeStop, tmTypePl, step);
                     ClsDb.PlSetup_Money_Show(AdminLevel,mGT, MoneyBt, TmTypeCaption, MyReader["tmje"].ToString(), MyReader["tmNumber"].ToString(), MyReader["TmTypeId"].ToString(), ltype, pct, SubShow);
                 }
                 MyReader.Close();
@@ -258,13 +258,13 @@ using System.Xml.Xsl;
                 string val = "";
                 string cid = "";
                 string cval = "";
-                string tid = "";
-                string temp = "0";
-                string ctemp = "0";
-                string ttemp = "0";
-                string ctempMsg = "0";
-                string showstop = "0";
-                string ShowDependStop = "0";
+                string plA = "";
+                string plB = "0";
+                string plC = "0";
+                string plD = "0";
+                string plE = "0";
+                string plF = "0";
+                string plG = "0";
                 // If Page_Load returned before creating myConnection, this line throws into the
                 // catch below.
                 myConnection.Open();
@@ -272,8 +272,8 @@ using System.Xml.Xsl;
                 ClsDb.SetMyConnection = myConnection;
                 // Passed as sent, without the upper-casing tmplshow applies.
                 string ltype = Request.QueryString["ltype"].ToString();
-                string tmValue = "0";
-                string tmMaxLimit = "0.1";
+                string stop = "0";
+                string step = "0.1";
                 foreach (string loval in Endval)
                 {
                     // Skips empty segments left by a trailing '#' or ';'.
@@ -291,15 +291,15 @@ using System.Xml.Xsl;
                                 cid = cloval.Substring(0, cloval.IndexOf("$"));
                                 cval = cloval.Substring(cloval.IndexOf("$") + 1);
 
-                                // tid and the "0" arguments are the same for every call.
-                                bool UUrow = ClsDb.Ot_PlSetup_Update(Session["CoNo"].ToString(),  AdminLevel , mGT , num, cid, ltype, cval, tid, 
-                                  temp,  ctemp,  ttemp, ctempMsg, showstop,ShowDependStop, ref tmValue);
-                                // Only cells whose update succeeded are redrawn. tmValue takes the
+                                // plA and the "0" arguments are the same for every call.
+                                bool updated = ClsDb.Ot_PlSetup_Update(Session["CoNo"].ToString(),  AdminLevel , mGT , num, cid, ltype, cval, plA, 
+                                  plB,  plC,  plD, plE, plF,plG, ref stop);
+                                // Only cells whose update succeeded are redrawn. stop takes the
                                 // place the stop flag has in tmplshow.
-                                if (UUrow)
+                                if (updated)
                                 {
                                     HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + cid);
-                                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, cid, tmValue, cval, tmMaxLimit);
+                                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, cid, stop, cval, step);
 
                                 }
                             }
