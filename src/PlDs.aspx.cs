@@ -74,7 +74,7 @@ using System.Xml.Xsl;
                 // overwritten by the fixed pair below.
                 if (Request.QueryString["classid"] != null)
                 {
-                    mclassid = Request.QueryString["classid"].ToString();
+                    mclassid = Request.QueryString["classid"];
                 }
                 // Opened on every request. ButOk_Click reopens it after this Close.
                 myConnection.Open();
@@ -179,17 +179,17 @@ using System.Xml.Xsl;
                     default:
                         return;
                 }
-                OleDbCommand myDataadapter = new System.Data.OleDb.OleDbCommand
+                OleDbCommand myCommand = new System.Data.OleDb.OleDbCommand
                     ("SELECT  TmTypeCaption,tmje,tmNumber,TmTypePl, TmTypePla,  TmTypeId, TmClassId,TmTypeValue ,TmTypeStop "
                     + "  FROM  " + sqlword + " WHERE tmClassId = ?  and  cono = ?  ORDER By TmTypeId ", myConnection);
                 // OLE DB binds ? by position, so this order must follow the WHERE clause.
-                myDataadapter.Parameters.AddWithValue("@tmClassId", tmClassId);
-                myDataadapter.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
+                myCommand.Parameters.AddWithValue("@tmClassId", tmClassId);
+                myCommand.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
 
 
                 // ButOk_Click uses the same "0.01" so redrawn cells match the first render.
-                string tmMaxLimit = "0.01";
-                MyReader = myDataadapter.ExecuteReader();
+                string step = "0.01";
+                MyReader = myCommand.ExecuteReader();
 
                 string AdminLevel = Session["AdminLevel"].ToString();
                 ClsDataManage ClsDb = new ClsDataManage(Application["TimeZone"].ToString());
@@ -199,7 +199,7 @@ using System.Xml.Xsl;
                 {
                     // A caption without an HL or TS control gives null from FindControl, and the
                     // exception skips every later row of this class.
-                    System.Web.UI.WebControls.HyperLink MoneyBt = (System.Web.UI.WebControls.HyperLink)this.FindControl("HL" + MyReader["TmTypeCaption"].ToString());
+                    HyperLink MoneyBt = (HyperLink)this.FindControl("HL" + MyReader["TmTypeCaption"].ToString());
                     MoneyBt.Text = "0";
                     string TmTypeCaption = MyReader["TmTypeCaption"].ToString();
                     string tmTypeStop = MyReader["TmTypeStop"].ToString();
@@ -207,7 +207,7 @@ using System.Xml.Xsl;
                     // an empty column throws.
                     string tmTypePl = decimal.Parse(MyReader["TmTypePl"].ToString()).ToString("0.###");
                     HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + TmTypeCaption);
-                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, TmTypeCaption, tmTypeStop, tmTypePl, tmMaxLimit);
+                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, TmTypeCaption, tmTypeStop, tmTypePl, step);
                     ClsDb.PlSetup_Money_Show(AdminLevel, mGT, MoneyBt, TmTypeCaption, MyReader["tmje"].ToString(), MyReader["tmNumber"].ToString(), MyReader["TmTypeId"].ToString(), ltype, pct, SubShow);
                 }
                 MyReader.Close();
@@ -257,22 +257,22 @@ using System.Xml.Xsl;
                 string val = "";
                 string cid = "";
                 string cval = "";
-                string tid = "";
-                string temp = "0";
-                string ctemp = "0";
-                string ttemp = "0";
-                string ctempMsg = "0";
-                string showstop = "0";
-                string ShowDependStop = "0";
+                string plA = "";
+                string plB = "0";
+                string plC = "0";
+                string plD = "0";
+                string plE = "0";
+                string plF = "0";
+                string plG = "0";
                 // This throws into the catch if Page_Load returned before creating myConnection.
                 myConnection.Open();
                 ClsDataManage ClsDb = new ClsDataManage(Application["TimeZone"].ToString());
                 ClsDb.SetMyConnection = myConnection;
                 // Passed on unchanged, in whatever case the query string has.
-                string typeflag = Request.QueryString["ltype"].ToString();
+                string ltype = Request.QueryString["ltype"].ToString();
        
-                string tmValue = "0";
-                string tmMaxLimit = "0.01";
+                string stop = "0";
+                string step = "0.01";
                 foreach (string loval in Endval)
                 {
                     // Empty pieces from trailing separators are skipped.
@@ -290,15 +290,15 @@ using System.Xml.Xsl;
                                 cid = cloval.Substring(0, cloval.IndexOf("$"));
                                 cval = cloval.Substring(cloval.IndexOf("$") + 1);
 
-                                // tid and the "0" values are fixed for every call.
-                                bool UUrow = ClsDb.Ot_PlSetup_Update(Session["CoNo"].ToString(),AdminLevel, mGT, num, cid, typeflag, cval, tid,
-                                    temp, ctemp, ttemp, ctempMsg, showstop, ShowDependStop, ref tmValue);
-                                // Only a successful update redraws its cell, with tmValue where
+                                // plA and the "0" values are fixed for every call.
+                                bool updated = ClsDb.Ot_PlSetup_Update(Session["CoNo"].ToString(),AdminLevel, mGT, num, cid, ltype, cval, plA,
+                                    plB, plC, plD, plE, plF, plG, ref stop);
+                                // Only a successful update redraws its cell, with stop where
                                 // tmplshow passes the stop flag.
-                                if (UUrow)
+                                if (updated)
                                 {
                                     HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + cid);
-                                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, cid, tmValue, cval, tmMaxLimit);
+                                    ClsDb.PlSetup_Edit_Show(AdminLevel, TSCell, cid, stop, cval, step);
 
                                 }
                             }
