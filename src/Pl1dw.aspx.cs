@@ -80,7 +80,7 @@ public partial class adminZ_WebOter_Pl1dw : System.Web.UI.Page
             {
                 // Any classid is accepted. Only 11, 12 and 13 set a caption and highlight a tab;
                 // other values still run the query with no tab selected.
-                mclassid = Request.QueryString["classid"].ToString();
+                mclassid = Request.QueryString["classid"];
             }
 
             switch (mclassid)
@@ -206,18 +206,18 @@ public partial class adminZ_WebOter_Pl1dw : System.Web.UI.Page
             Cmd.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
 
 
-            // Passed to PlSetup_Edit_Show as the base odds. This page uses 0.1 where the span page
-            // uses 1, and ButOk_Click repeats the value in TmManAvli_a.
-            String Tmp_Avli = "0.1";       //基本賠率
+            // The step of the up/down links. This page uses 0.1 where the span page uses 1, and
+            // ButOk_Click repeats the value in its step.
+            String step = "0.1";
             OleDbDataReader Cmdr = Cmd.ExecuteReader();
             string level = Session["AdminLevel"].ToString();
             ClsDataManage grplob = new ClsDataManage(Application["TimeZone"].ToString());
             grplob.SetMyConnection = myConnection;
             while (Cmdr.Read())
             {
-                System.Web.UI.WebControls.HyperLink txtpl = (System.Web.UI.WebControls.HyperLink)this.FindControl("HL" + Cmdr["TmTypeCaption"].ToString());
+                HyperLink MoneyBt = (HyperLink)this.FindControl("HL" + Cmdr["TmTypeCaption"].ToString());
                 // Starts at 0 before PlSetup_Money_Show fills it.
-                txtpl.Text = "0";
+                MoneyBt.Text = "0";
                 string tm_type_caption = Cmdr["TmTypeCaption"].ToString();
                 string tm_type_stop = Cmdr["TmTypeStop"].ToString();
 
@@ -225,10 +225,10 @@ public partial class adminZ_WebOter_Pl1dw : System.Web.UI.Page
                 // 9.8765 as 9.877.
                 string GetPl = decimal.Parse(Cmdr["TmTypePl"].ToString()).ToString("0.###");
 
-                System.Web.UI.HtmlControls.HtmlTableCell txtcell = (System.Web.UI.HtmlControls.HtmlTableCell)this.FindControl("TS" + tm_type_caption);
-                grplob.PlSetup_Edit_Show(level, txtcell, tm_type_caption, tm_type_stop, GetPl, Tmp_Avli);
+                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + tm_type_caption);
+                grplob.PlSetup_Edit_Show(level, TSCell, tm_type_caption, tm_type_stop, GetPl, step);
 
-                grplob.PlSetup_Money_Show(level, mGT, txtpl, tm_type_caption, Cmdr["tmje"].ToString(), Cmdr["tmNumber"].ToString(), Cmdr["TmTypeId"].ToString(), ltype, pct, DisableSub);
+                grplob.PlSetup_Money_Show(level, mGT, MoneyBt, tm_type_caption, Cmdr["tmje"].ToString(), Cmdr["tmNumber"].ToString(), Cmdr["TmTypeId"].ToString(), ltype, pct, DisableSub);
             }
             Cmdr.Close();
         }
@@ -259,19 +259,19 @@ public partial class adminZ_WebOter_Pl1dw : System.Web.UI.Page
             // pieces from trailing separators are skipped.
             string valCom = WagerTxt.Value;
 
-            valList = valCom.Split(char.Parse("#"));
-            string tWagerInGtype = "";
-            string tWagerInActionType = "";
-            string tWagerInTmType = "";
-            // Sent unchanged to every update, as are the six WagerInDiv values of "0".
-            string tWagerIntmValue = "";
-            string tWagerOdd = "";
-            string WagerInDiv1If1 = "0";
-            string WagerInDiv2If1 = "0";
-            string WagerInDiv1If2 = "0";
-            string WagerInDiv2If2 = "0";
-            string WagerInDiv1If3 = "0";
-            string WagerInDiv2If3 = "0";
+            valList = valCom.Split('#');
+            string classId = "";
+            string itemText = "";
+            string caption = "";
+            string pl = "";
+            // Sent unchanged to every update, as are the six offsets plB to plG of "0".
+            string plA = "";
+            string plB = "0";
+            string plC = "0";
+            string plD = "0";
+            string plE = "0";
+            string plF = "0";
+            string plG = "0";
 
             myConnection.Open();
 
@@ -280,10 +280,8 @@ public partial class adminZ_WebOter_Pl1dw : System.Web.UI.Page
 
             // Read before the loop, so a missing ltype stops the handler with no rows updated.
             string ltype = Request.QueryString["ltype"].ToString();
-            string TmManAvli;
-            TmManAvli = "0";
-            string TmManAvli_a;
-            TmManAvli_a = "0.1";
+            string stop = "0";
+            string step = "0.1";
 
             foreach (string valClass in valList)
             {
@@ -292,28 +290,25 @@ public partial class adminZ_WebOter_Pl1dw : System.Web.UI.Page
                     // A group without '@' or an item without '$' makes IndexOf return -1 and
                     // Substring throw. Updates already sent stay applied, and the rest are
                     // dropped.
-                    tWagerInGtype = valClass.Substring(0, valClass.IndexOf("@"));
-                    Label WagerIntm = new Label();
+                    classId = valClass.Substring(0, valClass.IndexOf("@"));
 
 
-                    tWagerInActionType = valClass.Substring(valClass.IndexOf("@") + 1);
-                    string mystrs = tWagerInActionType;
-
-                    valacList = mystrs.Split(char.Parse(";"));
+                    itemText = valClass.Substring(valClass.IndexOf("@") + 1);
+                    valacList = itemText.Split(';');
                     foreach (string valNoClass in valacList)
                     {
                         if (valNoClass != "")
                         {
-                            tWagerInTmType = valNoClass.Substring(0, valNoClass.IndexOf("$"));
-                            tWagerOdd = valNoClass.Substring(valNoClass.IndexOf("$") + 1);
-                            bool updfg = mclsd.Ot_PlSetup_Update(Session["CoNo"].ToString(), level, mGT, tWagerInGtype, tWagerInTmType, ltype, tWagerOdd, tWagerIntmValue, WagerInDiv1If1, WagerInDiv2If1, WagerInDiv1If2, WagerInDiv2If2, WagerInDiv1If3, WagerInDiv2If3, ref TmManAvli);
+                            caption = valNoClass.Substring(0, valNoClass.IndexOf("$"));
+                            pl = valNoClass.Substring(valNoClass.IndexOf("$") + 1);
+                            bool updated = mclsd.Ot_PlSetup_Update(Session["CoNo"].ToString(), level, mGT, classId, caption, ltype, pl, plA, plB, plC, plD, plE, plF, plG, ref stop);
 
                             // Only cells whose update returned true are redrawn, using the value
-                            // Ot_PlSetup_Update handed back in TmManAvli.
-                            if (updfg)
+                            // Ot_PlSetup_Update handed back in stop.
+                            if (updated)
                             {
-                                System.Web.UI.HtmlControls.HtmlTableCell txtcell = (System.Web.UI.HtmlControls.HtmlTableCell)this.FindControl("TS" + tWagerInTmType);
-                                mclsd.PlSetup_Edit_Show(level, txtcell, tWagerInTmType, TmManAvli, tWagerOdd, TmManAvli_a);
+                                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + caption);
+                                mclsd.PlSetup_Edit_Show(level, TSCell, caption, stop, pl, step);
                             }
                         }
                     }
