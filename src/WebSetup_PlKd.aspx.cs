@@ -73,7 +73,7 @@ public partial class adminZ_WebOter_WebSetup_PlKd : System.Web.UI.Page
             if (!String.IsNullOrEmpty(Request.QueryString["classid"]))
             {
                 // Taken as given, with no check against known class ids.
-                mclassid = Request.QueryString["classid"].ToString();
+                mclassid = Request.QueryString["classid"];
             }
             // Open only around tmplshow. ButOk_Click runs after Load and opens it again.
             myConnection.Open();
@@ -181,26 +181,26 @@ public partial class adminZ_WebOter_WebSetup_PlKd : System.Web.UI.Page
             Cmd.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
 
 
-            // Base odds for the span page are 1, not the 0.1 used for positional bets. ButOk_Click
-            // repeats it in TmManAvli_a.
-            String Tmp_Avli = "1";       //基本赔率
+            // The step of the up/down links on the span page is 1, not the 0.1 used for positional
+            // bets. ButOk_Click repeats it in its step.
+            String step = "1";
             OleDbDataReader Cmdr = Cmd.ExecuteReader();
             string level = Session["AdminLevel"].ToString();
             ClsDataManage grplob = new ClsDataManage(Application["TimeZone"].ToString());
             grplob.SetMyConnection = myConnection;
             while (Cmdr.Read())
             {
-                System.Web.UI.WebControls.HyperLink txtpl = (System.Web.UI.WebControls.HyperLink)this.FindControl("HL" + Cmdr["TmTypeCaption"].ToString());
-                txtpl.Text = "0";
+                HyperLink MoneyBt = (HyperLink)this.FindControl("HL" + Cmdr["TmTypeCaption"].ToString());
+                MoneyBt.Text = "0";
                 string tm_type_caption = Cmdr["TmTypeCaption"].ToString();
                 string tm_type_stop = Cmdr["TmTypeStop"].ToString();
                 // At most three decimals, trailing zeros dropped: 12.50 shows as 12.5.
                 string GetPl = decimal.Parse(Cmdr["TmTypePl"].ToString()).ToString("0.###");
 
-                System.Web.UI.HtmlControls.HtmlTableCell txtcell = (System.Web.UI.HtmlControls.HtmlTableCell)this.FindControl("TS" + tm_type_caption);
+                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + tm_type_caption);
 
-                grplob.PlSetup_Edit_Show(level, txtcell, tm_type_caption, tm_type_stop, GetPl, Tmp_Avli);
-                grplob.PlSetup_Money_Show(level, mGT, txtpl, tm_type_caption, Cmdr["tmje"].ToString(), Cmdr["tmNumber"].ToString(), Cmdr["TmTypeId"].ToString(), ltype, pct, DisableSub);
+                grplob.PlSetup_Edit_Show(level, TSCell, tm_type_caption, tm_type_stop, GetPl, step);
+                grplob.PlSetup_Money_Show(level, mGT, MoneyBt, tm_type_caption, Cmdr["tmje"].ToString(), Cmdr["tmNumber"].ToString(), Cmdr["TmTypeId"].ToString(), ltype, pct, DisableSub);
             }
             Cmdr.Close();
         }
@@ -231,19 +231,19 @@ public partial class adminZ_WebOter_WebSetup_PlKd : System.Web.UI.Page
             // Empty pieces are skipped.
             string valCom = WagerTxt.Value;
 
-            valList = valCom.Split(char.Parse("#"));
-            string tWagerInGtype = "";
-            string tWagerInActionType = "";
-            string tWagerInTmType = "";
-            // Sent unchanged to every update, together with the six WagerInDiv values of "0".
-            string tWagerIntmValue = "";
-            string tWagerOdd = "";
-            string WagerInDiv1If1 = "0";
-            string WagerInDiv2If1 = "0";
-            string WagerInDiv1If2 = "0";
-            string WagerInDiv2If2 = "0";
-            string WagerInDiv1If3 = "0";
-            string WagerInDiv2If3 = "0";
+            valList = valCom.Split('#');
+            string classId = "";
+            string itemText = "";
+            string caption = "";
+            string pl = "";
+            // Sent unchanged to every update, together with the six offsets plB to plG of "0".
+            string plA = "";
+            string plB = "0";
+            string plC = "0";
+            string plD = "0";
+            string plE = "0";
+            string plF = "0";
+            string plG = "0";
 
             myConnection.Open();
 
@@ -252,10 +252,8 @@ public partial class adminZ_WebOter_WebSetup_PlKd : System.Web.UI.Page
 
             // Read before the loop, so a missing ltype updates nothing.
             string ltype = Request.QueryString["ltype"].ToString();
-            string TmManAvli;
-            TmManAvli = "0";
-            string TmManAvli_a;
-            TmManAvli_a = "1";
+            string stop = "0";
+            string step = "1";
 
             foreach (string valClass in valList)
             {
@@ -263,26 +261,23 @@ public partial class adminZ_WebOter_WebSetup_PlKd : System.Web.UI.Page
                 {
                     // A missing '@' or '$' makes Substring throw. Earlier updates stay applied and
                     // the rest are dropped.
-                    tWagerInGtype = valClass.Substring(0, valClass.IndexOf("@"));
-                    Label WagerIntm = new Label();
+                    classId = valClass.Substring(0, valClass.IndexOf("@"));
 
-                    tWagerInActionType = valClass.Substring(valClass.IndexOf("@") + 1);
-                    string mystrs = tWagerInActionType;
-
-                    valacList = mystrs.Split(char.Parse(";"));
+                    itemText = valClass.Substring(valClass.IndexOf("@") + 1);
+                    valacList = itemText.Split(';');
                     foreach (string valNoClass in valacList)
                     {
                         if (valNoClass != "")
                         {
-                            tWagerInTmType = valNoClass.Substring(0, valNoClass.IndexOf("$"));
-                            tWagerOdd = valNoClass.Substring(valNoClass.IndexOf("$") + 1);
-                            bool updfg = mclsd.Ot_PlSetup_Update(Session["CoNo"].ToString(), level, mGT, tWagerInGtype, tWagerInTmType, ltype, tWagerOdd, tWagerIntmValue, WagerInDiv1If1, WagerInDiv2If1, WagerInDiv1If2, WagerInDiv2If2, WagerInDiv1If3, WagerInDiv2If3, ref TmManAvli);
-                            // Only successful updates redraw their cell, using the TmManAvli value
+                            caption = valNoClass.Substring(0, valNoClass.IndexOf("$"));
+                            pl = valNoClass.Substring(valNoClass.IndexOf("$") + 1);
+                            bool updated = mclsd.Ot_PlSetup_Update(Session["CoNo"].ToString(), level, mGT, classId, caption, ltype, pl, plA, plB, plC, plD, plE, plF, plG, ref stop);
+                            // Only successful updates redraw their cell, using the stop value
                             // returned by Ot_PlSetup_Update.
-                            if (updfg)
+                            if (updated)
                             {
-                                System.Web.UI.HtmlControls.HtmlTableCell txtcell = (System.Web.UI.HtmlControls.HtmlTableCell)this.FindControl("TS" + tWagerInTmType);
-                                mclsd.PlSetup_Edit_Show(level, txtcell, tWagerInTmType, TmManAvli, tWagerOdd, TmManAvli_a);
+                                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + caption);
+                                mclsd.PlSetup_Edit_Show(level, TSCell, caption, stop, pl, step);
                             }
                         }
                     }
