@@ -38,9 +38,9 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
             WebSetup_Pl_MenuToolsBar.ItmeChoose("LinkZ2", "ClickChipChooseClose");
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
 
-            SystemItemClass objDataSet = new SystemItemClass(Application["TimeZone"].ToString());
-            objDataSet.SqlConn = Application["MySqlConn"].ToString();
-            if (objDataSet.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString()) == false)
+            SystemItemClass PageChk = new SystemItemClass(Application["TimeZone"].ToString());
+            PageChk.SqlConn = Application["MySqlConn"].ToString();
+            if (PageChk.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString()) == false)
             {
                 return;
             }
@@ -66,7 +66,7 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
             // Without classid the default "02" is used.
             if (!string.IsNullOrEmpty(Request.QueryString["classid"]))
             {
-                mclassid = Request.QueryString["classid"].ToString();
+                mclassid = Request.QueryString["classid"];
             }
 
             myConnection.Open();
@@ -96,7 +96,7 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
             string tablename = "";
             // ltype and pct must be in the query string. A missing one throws and only the alert
             // is shown.
-            string tmChoose = Request.QueryString["ltype"].ToString();
+            string ltype = Request.QueryString["ltype"].ToString();
             string pct = Request.QueryString["pct"].ToString();
             string subShow = Session["SubShow"].ToString();
 
@@ -106,7 +106,7 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
             {
                 case "d3":
                     tablename = "v_d3type_a";
-                    switch (tmChoose)
+                    switch (ltype)
                     {
                         case "LA":
                             tablename = "v_d3type_a";
@@ -133,7 +133,7 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
                     break;
                 case "p3":
                     tablename = "v_p3type_a";
-                    switch (tmChoose)
+                    switch (ltype)
                     {
                         case "LA":
                             tablename = "v_p3type_a";
@@ -170,7 +170,7 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
             // Rows are limited to the company number in the session. A missing value becomes an
             // empty string.
             myAdoCmdTmType.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
-            string show = "1";
+            string step = "1";
             OleDbDataReader drList = myAdoCmdTmType.ExecuteReader();
             HyperLink mHyperLink;
             String tmp_TmTypeCaption, tmp_TmTypeStop, tmp_TmTypePl, tmp_SetupLevel;
@@ -189,8 +189,8 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
                 // gives "9.5" and 1.23456 gives "1.235".
                 tmp_TmTypePl = decimal.Parse(drList["TmTypePl"].ToString()).ToString("0.###");
                 mHtmlTableCell = (HtmlTableCell)FindControl("TS" + tmp_TmTypeCaption);
-                objSetupClass.PlSetup_Edit_Show(tmp_SetupLevel, mHtmlTableCell, tmp_TmTypeCaption, tmp_TmTypeStop, tmp_TmTypePl, show);
-                objSetupClass.PlSetup_Money_Show(tmp_SetupLevel, mGT, mHyperLink, tmp_TmTypeCaption, drList["tmje"].ToString(), drList["tmNumber"].ToString(), drList["TmTypeId"].ToString(), tmChoose, pct, subShow);
+                objSetupClass.PlSetup_Edit_Show(tmp_SetupLevel, mHtmlTableCell, tmp_TmTypeCaption, tmp_TmTypeStop, tmp_TmTypePl, step);
+                objSetupClass.PlSetup_Money_Show(tmp_SetupLevel, mGT, mHyperLink, tmp_TmTypeCaption, drList["tmje"].ToString(), drList["tmNumber"].ToString(), drList["TmTypeId"].ToString(), ltype, pct, subShow);
             }
             drList.Close();
         }
@@ -221,29 +221,29 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
             // WagerTxt holds groups split by '#', each "tmID@typeId$odds;typeId$odds;". For
             // example "3@12$9.5;13$9.6;#" gives tmID "3" with pairs (12, 9.5) and (13, 9.6). Empty
             // pieces from trailing separators are skipped.
-            tmpAryVal = tmpStr.Split(char.Parse("#"));
-            string tmp_tmID = "";
-            string tmp_Str = "";
-            string tmp_TmTypeId = "";
-            string tmp_TmTypePl = "";
-            // The stop flag, range and secondary odds always go as "0". Only the odds come from
-            // the form. tmp_strOut is filled by the call and shown as the cell's state.
-            string tmp_TmTypeStop = "0";
-            string tmp_tmplfrom = "0";
-            string tmp_TmTypeStopFrom = "0";
-            string tmp_tmplto = "0";
-            string tmp_TmTypeStopto = "0";
-            string tmp_TmTypePla = "0";
+            tmpAryVal = tmpStr.Split('#');
+            string classId = "";
+            string itemText = "";
+            string caption = "";
+            string pl = "";
+            // The offsets plA to plG always go as "0". Only the odds come from the form. stop is
+            // filled by the call and shown as the cell's state.
+            string plA = "0";
+            string plB = "0";
+            string plC = "0";
+            string plD = "0";
+            string plE = "0";
+            string plF = "0";
             // Page_Load has already run and closed the connection before this handler, so it is
             // opened again here. It only exists if Page_Load got past the gt check.
             myConnection.Open();
             ClsDataManage objSetupClass = new ClsDataManage(Application["TimeZone"].ToString());
             objSetupClass.SetMyConnection = myConnection;
 
-            string mChipChoose = Request.QueryString["ltype"].ToString();
-            string tmp_strOut = "0";
+            string ltype = Request.QueryString["ltype"].ToString();
+            string stop = "0";
 
-            string tmp_Show = "1";
+            string step = "1";
             foreach (string tmx in tmpAryVal)
             {
                 if (tmx == "")
@@ -252,24 +252,21 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
                 }
                 // A group without '@' or a pair without '$' makes Substring throw, and the generic
                 // catch reports it. Pairs already written stay written.
-                tmp_tmID = tmx.Substring(0, tmx.IndexOf("@"));
-                Label mLabel = new Label();
-                tmp_Str = tmx.Substring(tmx.IndexOf("@") + 1);
-                string tmpStr2 = tmp_Str; tmpryVal = tmpStr2.Split(char.Parse(";"));
+                classId = tmx.Substring(0, tmx.IndexOf("@"));
+                itemText = tmx.Substring(tmx.IndexOf("@") + 1);
+                tmpryVal = itemText.Split(';');
                 foreach (string tmy in tmpryVal)
                 {
                     if (tmy == "")
                     {
                         continue;
                     }
-                    tmp_TmTypeId = tmy.Substring(0, tmy.IndexOf("$"));
-                    tmp_TmTypePl = tmy.Substring(tmy.IndexOf("$") + 1);
-                    if (objSetupClass.Ot_PlSetup_Update(Session["CoNo"].ToString(), tmp_SetupLevel, mGT, tmp_tmID, tmp_TmTypeId, mChipChoose, tmp_TmTypePl, tmp_TmTypeStop, tmp_tmplfrom, tmp_tmplto, tmp_TmTypeStopFrom, tmp_TmTypeStopto, tmp_TmTypePla, "0", ref tmp_strOut))
+                    caption = tmy.Substring(0, tmy.IndexOf("$"));
+                    pl = tmy.Substring(tmy.IndexOf("$") + 1);
+                    if (objSetupClass.Ot_PlSetup_Update(Session["CoNo"].ToString(), tmp_SetupLevel, mGT, classId, caption, ltype, pl, plA, plB, plC, plD, plE, plF, "0", ref stop))
                     {
-                        // Here the TS cell is found by type id, while tmplshow finds it by
-                        // caption. The two must name the same TS0–TS54 control.
-                        HtmlTableCell mHtmlTableCell = (HtmlTableCell)FindControl("TS" + tmp_TmTypeId);
-                        objSetupClass.PlSetup_Edit_Show(tmp_SetupLevel, mHtmlTableCell, tmp_TmTypeId, tmp_strOut, tmp_TmTypePl, tmp_Show);
+                        HtmlTableCell mHtmlTableCell = (HtmlTableCell)FindControl("TS" + caption);
+                        objSetupClass.PlSetup_Edit_Show(tmp_SetupLevel, mHtmlTableCell, caption, stop, pl, step);
                     }
                 }
             }
