@@ -34,9 +34,9 @@ public partial class adminZ_WebOter_Pl2dw : System.Web.UI.Page
             mGT = Request.QueryString["gt"].ToLower(); 
             this.WebSetup_Pl_MenuToolsBar.ItmeChoose("LinkZ2d", "ClickChipChooseClose"); 
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString()); 
-            SystemItemClass aa = new SystemItemClass(Application["TimeZone"].ToString()); 
-            aa.SqlConn = Application["MySqlConn"].ToString(); 
-            if (!aa.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) 
+            SystemItemClass PageChk = new SystemItemClass(Application["TimeZone"].ToString()); 
+            PageChk.SqlConn = Application["MySqlConn"].ToString(); 
+            if (!PageChk.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) 
             { return; } 
             this.LabNowDate.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("MM-dd HH:mm"); 
             Labtmwinno.InnerHtml = Session["D3winno"].ToString(); 
@@ -52,7 +52,7 @@ public partial class adminZ_WebOter_Pl2dw : System.Web.UI.Page
             } 
             if (!string.IsNullOrEmpty(Request.QueryString["classid"])) 
             { 
-                mclassid = Request.QueryString["classid"].ToString(); 
+                mclassid = Request.QueryString["classid"]; 
             } 
             // An unrecognised classid leaves the caption and tab unmarked but is still used in the
             // query.
@@ -172,7 +172,7 @@ public partial class adminZ_WebOter_Pl2dw : System.Web.UI.Page
             SqlCmd.Parameters.AddWithValue("?", tmClassId);
             SqlCmd.Parameters.AddWithValue("?", Convert.ToString(Session["CoNo"]));
              
-            string SqlChip = "1";
+            string step = "1";
             OleDbDataReader dr = SqlCmd.ExecuteReader(); 
             string admleve = Session["AdminLevel"].ToString();
             ClsDataManage Alap = new ClsDataManage(Application["TimeZone"].ToString());
@@ -181,16 +181,16 @@ public partial class adminZ_WebOter_Pl2dw : System.Web.UI.Page
             {
                 // Every caption returned must have matching "HL" and "TS" controls on the page;
                 // otherwise the cast result is null and the exception ends the whole listing.
-                HyperLink TL1 = (HyperLink)this.FindControl("HL" + dr["TmTypeCaption"].ToString());
-                TL1.Text = "0";
+                HyperLink MoneyBt = (HyperLink)this.FindControl("HL" + dr["TmTypeCaption"].ToString());
+                MoneyBt.Text = "0";
                 string tmcap1 = dr["TmTypeCaption"].ToString();
                 string tmstop1 = dr["TmTypeStop"].ToString();
                 // Odds are shown with at most three decimals and no trailing zeros, e.g. 9.800
                 // becomes "9.8" and 12.3456 becomes "12.346".
                 string tmpl1 = decimal.Parse(dr["TmTypePl"].ToString()).ToString("0.###");
-                HtmlTableCell htd1 = (HtmlTableCell)this.FindControl("TS" + tmcap1);
-                Alap.PlSetup_Edit_Show(admleve, htd1, tmcap1, tmstop1, tmpl1, SqlChip);
-                Alap.PlSetup_Money_Show(admleve, mGT, TL1, tmcap1, dr["tmje"].ToString(), dr["tmNumber"].ToString(), dr["TmTypeId"].ToString(), lt, pts, subshow);
+                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + tmcap1);
+                Alap.PlSetup_Edit_Show(admleve, TSCell, tmcap1, tmstop1, tmpl1, step);
+                Alap.PlSetup_Money_Show(admleve, mGT, MoneyBt, tmcap1, dr["tmje"].ToString(), dr["tmNumber"].ToString(), dr["TmTypeId"].ToString(), lt, pts, subshow);
                 
             }//while 
             dr.Close();
@@ -215,7 +215,7 @@ public partial class adminZ_WebOter_Pl2dw : System.Web.UI.Page
             // This is checked again on the server because for other levels the setup panel is only
             // hidden in Page_Load.
             if (Session["AdminLevel"].ToString() != "0") { return; }
-            string adml1 = Session["AdminLevel"].ToString();
+            string AdminLevel = Session["AdminLevel"].ToString();
             string[] str1 = new string[] { };
             string[] str2 = new string[] { };
             string StrValue = WagerTxt.Value;
@@ -223,43 +223,42 @@ public partial class adminZ_WebOter_Pl2dw : System.Web.UI.Page
             // ';' as "type$odds", e.g. "X@01$9.8;02$9.7#". Empty pieces are skipped. A piece
             // without '@' or '$' makes Substring throw, which ends the loop with earlier updates
             // already sent.
-            str1 = StrValue.Split(char.Parse("#"));
+            str1 = StrValue.Split('#');
             // The field is cleared so the returned page does not carry the same batch again.
             WagerTxt.Value = "";
-            string Uname, Utypeid, UtypeStop, Ptiype, Ppl, Pnorml, Player, Ppla, Pby, Pdrawn, PStop;
-            string lt1 = Request.QueryString["ltype"].ToString();
-            Uname = "";  Utypeid = ""; Ptiype = ""; Ppl = ""; UtypeStop = ""; Ppla = "0"; Pdrawn = "0";
-            PStop = "0"; Pnorml = "0"; Player = "0"; Pby = "0";
+            string classId, itemText, caption, pl, plA, plB, plC, plD, plE, plF, plG;
+            string ltype = Request.QueryString["ltype"].ToString();
+            classId = "";  itemText = ""; caption = ""; pl = ""; plA = ""; plB = "0"; plC = "0";
+            plD = "0"; plE = "0"; plF = "0"; plG = "0";
             // This relies on Page_Load having created myConnection; button events run after
             // Page_Load, which closes the connection again.
             myConnection.Open();
             ClsDataManage Alap = new ClsDataManage(Application["TimeZone"].ToString());
             Alap.SetMyConnection = myConnection;
-            string vstop1 = "0"; string vway1 = "1";
+            string stop = "0"; string step = "1";
             foreach (string tt1 in str1)
             {
                 if (tt1 != "")
                 {
-                    Uname = tt1.Substring(0, tt1.IndexOf("@"));
-                    Label CUname = new Label();
-                    Utypeid = tt1.Substring(tt1.IndexOf("@") + 1);
-                    str2 = Utypeid.Split(char.Parse(";"));
+                    classId = tt1.Substring(0, tt1.IndexOf("@"));
+                    itemText = tt1.Substring(tt1.IndexOf("@") + 1);
+                    str2 = itemText.Split(';');
                     foreach (string rr1 in str2)
                     {
                         if (rr1 != "")
                         {
-                            Ptiype = rr1.Substring(0, rr1.IndexOf("$"));
-                            Ppl = rr1.Substring(rr1.IndexOf("$") + 1);
-                            // vstop1 is passed by ref, so the stop value returned for one item is
+                            caption = rr1.Substring(0, rr1.IndexOf("$"));
+                            pl = rr1.Substring(rr1.IndexOf("$") + 1);
+                            // stop is passed by ref, so the stop value returned for one item is
                             // what gets displayed for it. It also carries over as the input to the
                             // next call.
-                            bool okstatus = Alap.Ot_PlSetup_Update(Session["CoNo"].ToString(), adml1, mGT, Uname, Ptiype, lt1, Ppl, UtypeStop, PStop, Pnorml, Player, Ppla, Pby, Pdrawn, ref vstop1);
+                            bool updated = Alap.Ot_PlSetup_Update(Session["CoNo"].ToString(), AdminLevel, mGT, classId, caption, ltype, pl, plA, plB, plC, plD, plE, plF, plG, ref stop);
                             // Only cells whose update succeeded are redrawn, and they show the
                             // submitted odds text as typed rather than reformatted.
-                            if (okstatus)
+                            if (updated)
                             {
-                                HtmlTableCell htd1 = (HtmlTableCell)this.FindControl("TS" + Ptiype);
-                                Alap.PlSetup_Edit_Show(adml1, htd1, Ptiype, vstop1, Ppl, vway1);
+                                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + caption);
+                                Alap.PlSetup_Edit_Show(AdminLevel, TSCell, caption, stop, pl, step);
                             }
                         }
                     }//str2
