@@ -81,7 +81,7 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
             #region 判断一级玩法
             if (!string.IsNullOrEmpty(Request.QueryString["classid"]))
             {
-                mclassid = Request.QueryString["classid"].ToString();
+                mclassid = Request.QueryString["classid"];
             }
 
             myConnection.Open();
@@ -122,9 +122,9 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
             string TableNmae = "";
             // ltype and pct must both be in the query string. If either is absent, ToString throws
             // and the grid is not filled.
-            string Type = Request.QueryString["ltype"].ToString();//ltype赔率等级 LA LB LC LD LE LF LG 等七个级别
+            string ltype = Request.QueryString["ltype"].ToString();//ltype赔率等级 LA LB LC LD LE LF LG 等七个级别
             string Pct = Request.QueryString["pct"].ToString();//赔率百分比
-            string ClickMenuClose = Session["SubShow"].ToString();
+            string SubShow = Session["SubShow"].ToString();
 
 
             // The view name is concatenated into the SQL, so it is only ever picked from this
@@ -133,7 +133,7 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
             {
                 case "d3":
                     TableNmae = "v_d3type_a";
-                    switch (Type)
+                    switch (ltype)
                     {
                         case "LA":
                             TableNmae = "v_d3type_a";
@@ -160,7 +160,7 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
                     break;
                 case "p3":
                     TableNmae = "v_p3type_a";
-                    switch (Type)
+                    switch (ltype)
                     {
                         case "LA":
                             TableNmae = "v_p3type_a";
@@ -200,7 +200,7 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
             // added in the same order as tmClassId and cono appear in the query.
             myCommand.Parameters.AddWithValue("@tmClassId", tmClassId);
             myCommand.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
-            string DitemId = "1";
+            string step = "1";
             OleDbDataReader myReader1 = myCommand.ExecuteReader();
             string AdminLevel = Session["AdminLevel"].ToString();
             ClsDataManage cd = new ClsDataManage(Application["TimeZone"].ToString());
@@ -219,12 +219,12 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
                 //赔率
                 string TmTypePl = decimal.Parse(myReader1["TmTypePl"].ToString()).ToString("0.###");
 
-                HtmlTableCell AddTmPl = (HtmlTableCell)this.FindControl("TS" + TmTypeCaption);
+                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + TmTypeCaption);
 
                 //0禁用 1启用
                 //管理等级是0 不显示编辑图片  
                 //不等于0 才显示  编辑图片
-                cd.PlSetup_Edit_Show(AdminLevel, AddTmPl, TmTypeCaption, TmTypeStop, TmTypePl, DitemId);
+                cd.PlSetup_Edit_Show(AdminLevel, TSCell, TmTypeCaption, TmTypeStop, TmTypePl, step);
                 //总共的合计金额
                 //“00” 请  “根据赔率大小”来区分!
                 //“50” 请  “根据赔率大小”来区分!
@@ -233,7 +233,7 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
                                         , myReader1["tmje"].ToString()
                                         , myReader1["tmNumber"].ToString()
                                         , myReader1["TmTypeId"].ToString()
-                                        , Type, Pct, ClickMenuClose);
+                                        , ltype, Pct, SubShow);
 
             }
             myReader1.Close();
@@ -258,55 +258,55 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
     {
         try
         {
-            // Only level "0" gets past this check, so agentesLev is always "0" below.
+            // Only level "0" gets past this check, so AdminLevel is always "0" below.
             if (Session["AdminLevel"].ToString() != "0")
             {
                 return;
             }
 
             //代理商等级
-            string agentesLev = Session["AdminLevel"].ToString();
+            string AdminLevel = Session["AdminLevel"].ToString();
             string[] RowGPlS = { };
             string[] ColGPlS = { };
 
             //格式：数字@赔率子项$赔率;赔率子项$赔率#数字@赔率子项$赔率
-            string mBetNumberS = WagerTxt.Value;
+            string WagerRow = WagerTxt.Value;
             // Expected input is rows split by '#', each "number@caption$odds;caption$odds". For
             // example, "123@A$9.5;B$8#" gives the rows "123@A$9.5;B$8" and an empty one, which is
             // skipped.
-            RowGPlS = mBetNumberS.Split('#');
+            RowGPlS = WagerRow.Split('#');
 
             // The hidden field is cleared so the same odds are not resubmitted on the next
             // postback.
             WagerTxt.Value = "";
-            string AddNumber = "";
-            string GCellPl = "";
+            string classId = "";
+            string itemText = "";
             string tmTypeCaption = "";
 
             string TmPl = "";
-            string TmMax = "0";
-            string TmHot = "";
-            string TmMix = "0";
-            string TmStop = "0";
-            string TmOddsMax = "0";
+            string plA = "";
+            string plB = "0";
+            string plC = "0";
+            string plD = "0";
+            string plE = "0";
 
             myConnection.Open();
             ClsDataManage cd = new ClsDataManage(Application["TimeZone"].ToString());
             cd.SetMyConnection = myConnection;
             // This is the odds level from ltype, not the game type, which is held in mGT.
-            string GT = Request.QueryString["ltype"].ToString();//A  B  C D E F G  对应赔率页面
-            string resultValue = "0";
+            string ltype = Request.QueryString["ltype"].ToString();//A  B  C D E F G  对应赔率页面
+            string stop = "0";
             //赔率设置时该注单状态“正常”
-            string DitemId = "1";
+            string step = "1";
             foreach (string RowGPl in RowGPlS)//“#” 为行分隔符，存储赔率项目
             {
                 if (RowGPl != "")
                 {
                     // A row without '@' makes IndexOf return -1 and Substring throw. The catch
                     // then ends the whole submit, and rows already updated stay saved.
-                    AddNumber = RowGPl.Substring(0, RowGPl.IndexOf("@"));//数字
-                    GCellPl = RowGPl.Substring(RowGPl.IndexOf("@") + 1);//得到赔率子项和赔率
-                    ColGPlS = GCellPl.Split(';');//用分号";"加以分隔开，存储不同的赔率子项和赔率
+                    classId = RowGPl.Substring(0, RowGPl.IndexOf("@"));//数字
+                    itemText = RowGPl.Substring(RowGPl.IndexOf("@") + 1);//得到赔率子项和赔率
+                    ColGPlS = itemText.Split(';');//用分号";"加以分隔开，存储不同的赔率子项和赔率
                     foreach (string ColGPl in ColGPlS)
                     {
                         if (ColGPl != "")
@@ -316,31 +316,31 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
                             tmTypeCaption = ColGPl.Substring(0, ColGPl.IndexOf("$"));//赔率子项
                             TmPl = ColGPl.Substring(ColGPl.IndexOf("$") + 1);//赔率
                             // Only the odds value varies per call; the other settings are sent as
-                            // fixed defaults. resultValue comes back by ref and is shown as the
+                            // fixed defaults. stop comes back by ref and is shown as the
                             // cell's status in place of the stop flag.
-                            bool mResult = cd.Ot_PlSetup_Update(Session["CoNo"].ToString(),
-                                       agentesLev,
+                            bool updated = cd.Ot_PlSetup_Update(Session["CoNo"].ToString(),
+                                       AdminLevel,
                                        mGT,//游戏类型D3/P3
-                                       AddNumber,//数字
+                                       classId,//数字
                                        tmTypeCaption,
-                                       GT,//赔率等级A,B,C,D,E,F,G
+                                       ltype,//赔率等级A,B,C,D,E,F,G
                                        TmPl,
-                                       TmHot,
-                                       TmMax,
-                                       TmMix,
-                                       TmStop,
-                                       TmOddsMax,
+                                       plA,
+                                       plB,
+                                       plC,
+                                       plD,
+                                       plE,
                                        "0",
                                        "0",
-                                       ref resultValue);
+                                       ref stop);
 
                             // A false result leaves the cell as it was, and the completion alert
                             // further down still appears.
-                            if (mResult)
+                            if (updated)
                             {
                                 //显示赔率文本及编辑状态
-                                HtmlTableCell AddTmPl = (HtmlTableCell)this.FindControl("TS" + tmTypeCaption);
-                                cd.PlSetup_Edit_Show(agentesLev, AddTmPl, tmTypeCaption, resultValue, TmPl, DitemId);
+                                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + tmTypeCaption);
+                                cd.PlSetup_Edit_Show(AdminLevel, TSCell, tmTypeCaption, stop, TmPl, step);
                             }
 
                         }
