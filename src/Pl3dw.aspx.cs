@@ -49,8 +49,8 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
 
             LabNowDate.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("MM-dd HH:mm");
             Labtmwinno.InnerHtml = Session["D3winno"].ToString();
-            DateTime aa = DateTime.Parse(Session["D3windate"].ToString());
-            Labtmwindate.InnerHtml = aa.ToString("MM-dd") + "<br>" + aa.ToString("HH:mm");
+            DateTime dt = DateTime.Parse(Session["D3windate"].ToString());
+            Labtmwindate.InnerHtml = dt.ToString("MM-dd") + "<br>" + dt.ToString("HH:mm");
 
             //***************************************功能区权限控制
             if (Session["AdminLevel"].ToString() != "0")
@@ -64,7 +64,7 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
             }
 
             if (String.IsNullOrEmpty(Request.QueryString["classid"]) == false)
-                { mclassid = Request.QueryString["classid"].ToString(); }
+                { mclassid = Request.QueryString["classid"]; }
 
             myConnection.Open();
 
@@ -172,10 +172,10 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
             odcmd.Parameters.AddWithValue("@tmClassId", tmClassId);
             odcmd.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
 
-            string Mstop = "1";
+            string step = "1";
             OleDbDataReader Dr = odcmd.ExecuteReader();
 
-            string aa = Session["AdminLevel"].ToString();
+            string AdminLevel = Session["AdminLevel"].ToString();
 
             ClsDataManage Dc = new ClsDataManage(Application["TimeZone"].ToString());
             Dc.SetMyConnection = this.myConnection;
@@ -191,11 +191,11 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
                 string TmTypeStop = Dr["TmTypeStop"].ToString();
                 // Odds keep at most three decimals and drop trailing zeros: 9.500 becomes "9.5"
                 // and 12 becomes "12".
-                string TmTypePla = decimal.Parse(Dr["TmTypePl"].ToString()).ToString("0.###");
+                string TmTypePl = decimal.Parse(Dr["TmTypePl"].ToString()).ToString("0.###");
 
-                HtmlTableCell hk = (HtmlTableCell)(this.FindControl("TS" + TmTypeCaption));
-                Dc.PlSetup_Edit_Show(aa, hk, TmTypeCaption, TmTypeStop, TmTypePla, Mstop);
-                Dc.PlSetup_Money_Show(aa,mGT, HL, TmTypeCaption, Dr["tmje"].ToString(), Dr["tmNumber"].ToString(), Dr["TmTypeId"].ToString(), ltype, pct, mSubShow);
+                HtmlTableCell TSCell = (HtmlTableCell)(this.FindControl("TS" + TmTypeCaption));
+                Dc.PlSetup_Edit_Show(AdminLevel, TSCell, TmTypeCaption, TmTypeStop, TmTypePl, step);
+                Dc.PlSetup_Money_Show(AdminLevel,mGT, HL, TmTypeCaption, Dr["tmje"].ToString(), Dr["tmNumber"].ToString(), Dr["TmTypeId"].ToString(), ltype, pct, mSubShow);
                
             }
             Dr.Close();
@@ -219,75 +219,74 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
             if (Session["AdminLevel"].ToString() != "0")
                 {return;}
 
-            string mAdminLevels = Session["AdminLevel"].ToString();
+            string AdminLevel = Session["AdminLevel"].ToString();
 
-            string[] GT = new string[0];
-            string[] GA = new string[0];
+            string[] groups = new string[0];
+            string[] items = new string[0];
 
-            string bus = this.WagerTxt.Value;
-            GT = bus.Split('#');
+            string WagerRow = this.WagerTxt.Value;
+            groups = WagerRow.Split('#');
 
             // The field is emptied at once, so the page rendered after this click carries no
             // batch.
             WagerTxt.Value = "";
-                string GTT = "";  //大类
-                string GAT = "";
+                string classId = "";  //大类
+                string itemText = "";
 
-                string GNT = "";
-                string GLT = "";
+                string caption = "";
+                string pl = "";
 
-                string mCountType = "";
+                string plA = "";
 
-                string MmyIp = "0";
-                string MmyOsOs = "0";
+                string plB = "0";
+                string plC = "0";
 
-                string MID = "0";
-                string MUSER = "0";
-                string MTYPE = "0";
-                string mAdminUser = "0";
+                string plD = "0";
+                string plE = "0";
+                string plF = "0";
+                string plG = "0";
 
 
             myConnection.Open();
             ClsDataManage Dc = new ClsDataManage(Application["TimeZone"].ToString());
             Dc.SetMyConnection = this.myConnection;
 
-                bool mboolupdate;
+                bool updated;
 
-           string  mLtype = Request.QueryString["ltype"].ToString();
-            string mtop = "0";
-            string mStop = "1";
-            foreach (string T in GT)
+           string  ltype = Request.QueryString["ltype"].ToString();
+            string stop = "0";
+            string step = "1";
+            foreach (string group in groups)
             {
-                if (T != "")
+                if (group != "")
                 {
                     // Each '#' group is "type@number$odds;number$odds;...". For example,
                     // "A@001$9.5;002$9.8" gives type "A" with entries 001/9.5 and 002/9.8. A group
                     // without '@' makes Substring throw; updates already made stay applied and the
                     // rest of the batch is skipped.
-                    GTT = T.Substring(0, T.IndexOf("@"));
-                    Label tmpth = new Label();
+                    classId = group.Substring(0, group.IndexOf("@"));
 
-                    GAT = T.Substring(T.IndexOf("@") + 1);
-                    GA = GAT.Substring((0), GAT.Length).Split(';');
+                    itemText = group.Substring(group.IndexOf("@") + 1);
+                    items = itemText.Split(';');
 
-                    foreach (string A in GA)
+                    foreach (string item in items)
                     {
-                        if (A != "")
+                        if (item != "")
                         {
-                            GNT = A.Substring(0, A.IndexOf("$"));
-                            GLT = A.Substring(A.IndexOf("$") + 1);
+                            caption = item.Substring(0, item.IndexOf("$"));
+                            pl = item.Substring(item.IndexOf("$") + 1);
 
-                            // mtop is passed by ref and shared across entries, so the stop state
+                            // stop is passed by ref and shared across entries, so the stop state
                             // shown for a cell is whatever this call left in it.
-                            mboolupdate = Dc.Ot_PlSetup_Update(Session["CoNo"].ToString(),mAdminLevels, mGT, GTT, GNT, mLtype, GLT,
-                                mCountType, MmyIp, MmyOsOs, MID, MUSER, MTYPE, mAdminUser, ref mtop);
+                            updated = Dc.Ot_PlSetup_Update(Session["CoNo"].ToString(),AdminLevel, mGT, classId, caption, ltype, pl,
+                                plA, plB, plC, plD, plE, plF, plG, ref stop);
 
-                            if (mboolupdate == true)
+                            if (updated)
                             {
                                 // The entry's number must match a TS cell suffix, just as
                                 // TmTypeCaption does when the grid is built.
-                                HtmlTableCell hk = (HtmlTableCell)(this.FindControl("TS" + GNT));
-                                Dc.PlSetup_Edit_Show(mAdminLevels, hk, GNT, mtop, GLT, mStop);
+                                HtmlTableCell TSCell = (HtmlTableCell)(this.FindControl("TS" + caption));
+                                Dc.PlSetup_Edit_Show(AdminLevel, TSCell, caption, stop, pl, step);
                             }
 
                         }
