@@ -67,7 +67,7 @@ public partial class adminZ_WebOter_PlHs : System.Web.UI.Page {
 
             // When classid is absent, the default "20" is used.
             if ( ! string.IsNullOrEmpty(Request.QueryString["classid"])) {
-                mclassid = Request.QueryString["classid"].ToString();
+                mclassid = Request.QueryString["classid"];
             }
 
             myConnection.Open();
@@ -174,7 +174,7 @@ public partial class adminZ_WebOter_PlHs : System.Web.UI.Page {
                                                  "  ORDER By TmTypeCaption ", myConnection);
             bcom.Parameters.AddWithValue("@tmClassId", tmClassId ?? "");
             bcom.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
-            string tmPlEdit = "1";
+            string step = "1";
 
             OleDbDataReader dr = bcom.ExecuteReader();            
             string mAdminLevel = Session["AdminLevel"].ToString();
@@ -193,8 +193,8 @@ public partial class adminZ_WebOter_PlHs : System.Web.UI.Page {
                 // "9.5" and 950.0000 becomes "950".
                 string mPl = decimal.Parse(dr["TmTypePl"].ToString()).ToString("0.###");
                 
-                HtmlTableCell mTS = (HtmlTableCell) FindControl("TS"+mTmTypeCaption);
-                mdata.PlSetup_Edit_Show(mAdminLevel, mTS, mTmTypeCaption, mstop, mPl, tmPlEdit);
+                HtmlTableCell TSCell = (HtmlTableCell) FindControl("TS"+mTmTypeCaption);
+                mdata.PlSetup_Edit_Show(mAdminLevel, TSCell, mTmTypeCaption, mstop, mPl, step);
 
 
                 mdata.PlSetup_Money_Show(mAdminLevel, mGT,  mhl, mTmTypeCaption, dr["tmje"].ToString()
@@ -226,20 +226,21 @@ public partial class adminZ_WebOter_PlHs : System.Web.UI.Page {
             string mAdminLevel = Session["AdminLevel"].ToString();
             string[] tmPls = new string[0];
             string[] tmpl = new string[0];
-            string ss = WagerTxt.Value;
+            string WagerRow = WagerTxt.Value;
             // WagerTxt holds "#"-separated segments of the form id@caption$value;caption$value; an
             // example is "7@A$9.5;B$950#8@C$12". Empty pieces from leading or trailing separators
             // are skipped.
-            tmPls = ss.Split('#');
-            string tmid = "";
-            string mTmTypeCaption = "";
-            string tmpctemp = "";
-            string tmlae = "0";
-            string tmstep = "0";
-            string mwinmax = "0";
-            string mwinmin_1 = "0";
-            string mwinmin_2 = "0";
-            string mwinmin_3 = "0";
+            tmPls = WagerRow.Split('#');
+            string classId = "";
+            string caption = "";
+            string itemText = "";
+            string pl = "";
+            string plB = "0";
+            string plC = "0";
+            string plD = "0";
+            string plE = "0";
+            string plF = "0";
+            string plG = "0";
 
             // myConnection is only created once Page_Load gets past the gt check. Without a valid
             // gt this call throws and the generic alert is shown.
@@ -249,31 +250,31 @@ public partial class adminZ_WebOter_PlHs : System.Web.UI.Page {
             mdata.SetMyConnection = myConnection;
             
             string ltype = Request.QueryString["ltype"].ToString();
-            string tmHideStop = "0";
-            string tmPlEdit = "1";
+            string stop = "0";
+            string step = "1";
             foreach (string pls in tmPls) {
 
                 if (pls != "") {
                     // Each non-empty segment must contain "@", and each item "$"; otherwise
                     // Substring throws, the alert is shown, and only the updates before that point
                     // have been applied.
-                    tmid = pls.Substring(0, pls.IndexOf("@"));
-                    tmpctemp = pls.Substring(pls.IndexOf("@") + 1);
-                    tmpl = tmpctemp.Split(';');
+                    classId = pls.Substring(0, pls.IndexOf("@"));
+                    itemText = pls.Substring(pls.IndexOf("@") + 1);
+                    tmpl = itemText.Split(';');
 
                     foreach (string pcval in tmpl) {
                         if (pcval != "") {
-                            mTmTypeCaption = pcval.Substring(0, pcval.IndexOf("$"));
-                            tmpctemp = pcval.Substring(pcval.IndexOf("$") + 1);
+                            caption = pcval.Substring(0, pcval.IndexOf("$"));
+                            pl = pcval.Substring(pcval.IndexOf("$") + 1);
 
-                            // tmHideStop goes in and comes back out, so each update receives the
+                            // stop goes in and comes back out, so each update receives the
                             // value returned by the one before it. Only the first update gets "0",
                             // which means the order of items matters.
-                            bool mup = mdata.Ot_PlSetup_Update(Session["CoNo"].ToString(), mAdminLevel
-                                , mGT, tmid, mTmTypeCaption, ltype, tmpctemp, tmHideStop, tmlae, tmstep, mwinmax, mwinmin_1, mwinmin_2, mwinmin_3, ref tmHideStop);
-                            if (mup) {
-                                HtmlTableCell mTS = (HtmlTableCell)FindControl("TS" + mTmTypeCaption);
-                                mdata.PlSetup_Edit_Show(mAdminLevel, mTS, mTmTypeCaption, tmHideStop, tmpctemp, tmPlEdit);
+                            bool updated = mdata.Ot_PlSetup_Update(Session["CoNo"].ToString(), mAdminLevel
+                                , mGT, classId, caption, ltype, pl, stop, plB, plC, plD, plE, plF, plG, ref stop);
+                            if (updated) {
+                                HtmlTableCell TSCell = (HtmlTableCell)FindControl("TS" + caption);
+                                mdata.PlSetup_Edit_Show(mAdminLevel, TSCell, caption, stop, pl, step);
 
                             }
 
