@@ -41,11 +41,11 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
             
             this.WebSetup_Pl_MenuToolsBar.ItmeChoose("LinkHews", "ClickChipChooseClose");
             myConnection = new System.Data.OleDb.OleDbConnection(Application["MySqlConn"].ToString());
-            SystemItemClass App = new SystemItemClass(Application["TimeZone"].ToString());
-            App.SqlConn = Application["MySqlConn"].ToString();
+            SystemItemClass PageChk = new SystemItemClass(Application["TimeZone"].ToString());
+            PageChk.SqlConn = Application["MySqlConn"].ToString();
 
             // Runs before any Session value is read. If it fails, the page stops here.
-            if (!App.Manage_Login_Verification(Page, Application["ManageLogoutUrl"].ToString())) return;
+            if (!PageChk.Manage_Login_Verification(Page, Application["ManageLogoutUrl"].ToString())) return;
 
             LabNowDate.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("MM-dd HH:mm");
 
@@ -72,7 +72,7 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
             // is still passed to the query.
             if (!string.IsNullOrEmpty(Request.QueryString["classid"]))
             {
-                mclassid = Request.QueryString["classid"].ToString();
+                mclassid = Request.QueryString["classid"];
             }
                         
             switch (mclassid)
@@ -126,7 +126,7 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
             string myTableA = "";
             // ltype and pct are required. If either is missing, ToString throws and the user only
             // sees the error alert.
-            string t88 = Request.QueryString["ltype"].ToString();
+            string ltype = Request.QueryString["ltype"].ToString();
             string pct = Request.QueryString["pct"].ToString();
             string subshow = Session["SubShow"].ToString();
             
@@ -136,7 +136,7 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
             {
                 case "d3":
                     myTableA = "v_d3type_a";
-                    switch (t88)
+                    switch (ltype)
                     {
                         case "LA":
                             myTableA = "v_d3type_a";
@@ -163,7 +163,7 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
                     break;
                 case "p3":
                     myTableA = "v_p3type_a";
-                    switch (t88)
+                    switch (ltype)
                     {
                         case "LA":
                             myTableA = "v_p3type_a";
@@ -198,13 +198,13 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
             myCommand.Parameters.AddWithValue("@tmClassId", tmClassId);
             myCommand.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
 
-            string mystep = "0.1";
+            string step = "0.1";
             System.Data.OleDb.OleDbDataReader myReader;
             myReader = myCommand.ExecuteReader();
             string myAdminLevel = Session["AdminLevel"].ToString();
 
-            HyperLink hypertest;
-            string plId, stopFlag, NewPl;
+            HyperLink MoneyBt;
+            string tmTypeCaption, stopFlag, NewPl;
 
 
             ClsDataManage myApp = new ClsDataManage(Application["TimeZone"].ToString());
@@ -213,19 +213,19 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
             {
                 // Every TmTypeCaption needs a matching HL control. A missing one throws and stops
                 // the remaining rows from being drawn.
-                hypertest = (HyperLink)this.FindControl("HL" + myReader["TmTypeCaption"].ToString());  
-                hypertest.Text = "0";
-                plId = myReader["TmTypeCaption"].ToString();
+                MoneyBt = (HyperLink)this.FindControl("HL" + myReader["TmTypeCaption"].ToString());  
+                MoneyBt.Text = "0";
+                tmTypeCaption = myReader["TmTypeCaption"].ToString();
                 stopFlag = myReader["TmTypeStop"].ToString();
                 // Trims trailing zeros, e.g. "9.500" becomes "9.5". Parsing uses the current
                 // culture.
                 NewPl = decimal.Parse(myReader["TmTypePl"].ToString()).ToString("0.###");
 
-                HtmlTableCell myTSMW = (HtmlTableCell)this.FindControl("TS" + plId);
+                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + tmTypeCaption);
 
-                myApp.PlSetup_Edit_Show(myAdminLevel, myTSMW, plId, stopFlag, NewPl, mystep);
+                myApp.PlSetup_Edit_Show(myAdminLevel, TSCell, tmTypeCaption, stopFlag, NewPl, step);
 
-                myApp.PlSetup_Money_Show(myAdminLevel, mGT, hypertest, plId, myReader["tmje"].ToString(), myReader["tmNumber"].ToString(), myReader["TmTypeId"].ToString(), t88, pct, subshow);
+                myApp.PlSetup_Money_Show(myAdminLevel, mGT, MoneyBt, tmTypeCaption, myReader["tmje"].ToString(), myReader["tmNumber"].ToString(), myReader["TmTypeId"].ToString(), ltype, pct, subshow);
             }
 
             myReader.Close();
@@ -256,62 +256,58 @@ public partial class adminZ_MWebOter_WebSetup_PlHews : System.Web.UI.Page
             string[] PlData = new string[0];            //设新赔率
             string[] PlId = new string[0];              //设赔率ID
             
-            string mysplit = WagerTxt.Value;
+            string WagerRow = WagerTxt.Value;
 
             // The expected format is "code@id$pl;id$pl;#code@...". For example,
             // "PLLA@12$9.5;13$9.6;#" updates id 12 to 9.5 and id 13 to 9.6 under code PLLA. Empty
             // pieces from trailing separators are skipped.
-            PlData = mysplit.Split(char.Parse("#"));    //每次两个为一组 改过赔率的code +"@" 赔率 
+            PlData = WagerRow.Split('#');    //每次两个为一组 改过赔率的code +"@" 赔率 
 
-            string CodeName = "";                       //选球范围 ex; "PLLA $0.45"
-            string oldPlData = "";                      //旧赔 $ old
-            string upPlId = "";                         //赔率ID
-            string newPl = "";                          //新赔
-            string upDeductType = "";                   //扣除类型
+            string classId = "";
+            string itemText = "";
+            string caption = "";
+            string pl = "";
+            string plA = "";
             // These fixed defaults are sent with every update, so this page changes only the odds.
-            string upMacTail = "0";                     // 机率
-            string upWaterLV = "0";                     //1 退水 {2} 反点 {3} 退额 {4} 反水
-            string upNeedPoint = "0";                   //反点数0~2
-            string upSetPoints = "0";                   //退水值
-            string upMinMoney = "0";                    //部份退水时，保留的金额部份
-            string upMaxMoney = "0";                    //部份退水时，保留的金额部份
+            string plB = "0";
+            string plC = "0";
+            string plD = "0";
+            string plE = "0";
+            string plF = "0";
+            string plG = "0";
 
 
             myConnection.Open();
             ClsDataManage myApp = new ClsDataManage(Application["TimeZone"].ToString());
             myApp.SetMyConnection = myConnection;
             
-            string NewIsType = Request.QueryString["ltype"].ToString();
+            string ltype = Request.QueryString["ltype"].ToString();
             // Passed by ref and shared by every entry, so each redraw uses the flag left by the
             // latest update.
-            string newStopFlag = "0";
-            string mystep = "0.1";
+            string stop = "0";
+            string step = "0.1";
             foreach (string plco in PlData)
             {
                 if (plco != "")
                 {
                     // An entry without "@" (or, below, without "$") throws here. Updates already
                     // made stay saved, and later entries are not processed.
-                    CodeName = plco.Substring(0, plco.IndexOf("@"));
-                    Label eHL = new Label();
-                    oldPlData = plco.Substring(plco.IndexOf("@") + 1);
-                    PlId = oldPlData.Split(char.Parse(";"));
+                    classId = plco.Substring(0, plco.IndexOf("@"));
+                    itemText = plco.Substring(plco.IndexOf("@") + 1);
+                    PlId = itemText.Split(';');
                     foreach (string plsp in PlId)
                     {
                         if (plsp != "")
                         {
-                            upPlId = plsp.Substring(0, plsp.IndexOf("$"));
-                            newPl = plsp.Substring(plsp.IndexOf("$") + 1);
+                            caption = plsp.Substring(0, plsp.IndexOf("$"));
+                            pl = plsp.Substring(plsp.IndexOf("$") + 1);
 
-                            bool bl;
-                            bl=myApp.Ot_PlSetup_Update(Session["CoNo"].ToString(), myAdminLevel, mGT, CodeName, upPlId, NewIsType, newPl, upDeductType, upMacTail, upWaterLV, upNeedPoint, upSetPoints, upMinMoney, upMaxMoney, ref newStopFlag);
+                            bool updated = myApp.Ot_PlSetup_Update(Session["CoNo"].ToString(), myAdminLevel, mGT, classId, caption, ltype, pl, plA, plB, plC, plD, plE, plF, plG, ref stop);
                             // Only rows the update accepted are redrawn with the new odds.
-                            if (bl == true)              //返回显示
+                            if (updated)              //返回显示
                             {
-                                // upPlId must be the caption-based key used to name TS cells in
-                                // tmplshow, or FindControl finds no cell.
-                                HtmlTableCell myTSM = (HtmlTableCell)this.FindControl("TS" + upPlId);
-                                myApp.PlSetup_Edit_Show(myAdminLevel, myTSM, upPlId, newStopFlag, newPl, mystep);
+                                HtmlTableCell TSCell = (HtmlTableCell)this.FindControl("TS" + caption);
+                                myApp.PlSetup_Edit_Show(myAdminLevel, TSCell, caption, stop, pl, step);
 
                             }
                         }
