@@ -129,7 +129,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             //---单元格---//
             tempCell = new HtmlTableCell();
             tempCell.Attributes.Add("class", "m_mem_ed");
-            tempCell.InnerHtml = "" + myDataReader["TmClassName"].ToString() + "";
+            tempCell.InnerHtml = myDataReader["TmClassName"].ToString();
             // i only makes the first cell's ID unique per row. The labels take the class id
             // instead.
             tempCell.ID = "TmClassName" + i;
@@ -211,7 +211,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
         OleDbDataReader myDataReader = null;
         try
         {
-            string vTmTypeId ="";
+            string viewName ="";
             string ltype = Request.QueryString["ltype"].ToString();
             string pct = Request.QueryString["pct"].ToString();
             string lSubShow = Session["SubShow"].ToString();
@@ -219,56 +219,56 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             switch (mGT)
             {
                 case "d3":
-                    vTmTypeId = "v_d3type_a";
+                    viewName = "v_d3type_a";
                     switch (ltype)
                     {
                         case "LA":
-                            vTmTypeId = "v_d3type_a";
+                            viewName = "v_d3type_a";
                             break;
                         case "LB":
-                            vTmTypeId = "v_d3type_b"; 
+                            viewName = "v_d3type_b"; 
                             break;
                         case "LC":
-                            vTmTypeId = "v_d3type_c";
+                            viewName = "v_d3type_c";
                             break;
                         case "LD":
-                            vTmTypeId = "v_d3type_d";
+                            viewName = "v_d3type_d";
                             break;
                         case "LE":
-                            vTmTypeId = "v_d3type_E";
+                            viewName = "v_d3type_E";
                             break;
                         case "LF":
-                            vTmTypeId = "v_d3type_F";
+                            viewName = "v_d3type_F";
                             break;
                         case "LG":
-                            vTmTypeId = "v_d3type_G";
+                            viewName = "v_d3type_G";
                             break;
                     }
                     break;
                 case "p3":
-                    vTmTypeId = "v_p3type_a";
+                    viewName = "v_p3type_a";
                     switch (ltype)
                     {
                         case "LA":
-                            vTmTypeId = "v_p3type_a";
+                            viewName = "v_p3type_a";
                             break;
                         case "LB":
-                            vTmTypeId = "v_p3type_b";
+                            viewName = "v_p3type_b";
                             break;
                         case "LC":
-                            vTmTypeId = "v_p3type_c";
+                            viewName = "v_p3type_c";
                             break;
                         case "LD":
-                            vTmTypeId = "v_p3type_d";
+                            viewName = "v_p3type_d";
                             break;
                         case "LE":
-                            vTmTypeId = "v_p3type_E";
+                            viewName = "v_p3type_E";
                             break;
                         case "LF":
-                            vTmTypeId = "v_p3type_F";
+                            viewName = "v_p3type_F";
                             break;
                         case "LG":
-                            vTmTypeId = "v_p3type_G";
+                            viewName = "v_p3type_G";
                             break;
                     }
                     break;
@@ -277,23 +277,23 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             }
 
             //---使用DataReader取得資料，可以單向循序讀取提高效能---//
-            OleDbCommand myCommand = new OleDbCommand("SELECT  TmTypeCaption,tmje,tmNumber,TmTypePl, TmTypePla,  TmTypeId, TmClassId,TmTypeValue ,TmTypeStop   FROM  " + vTmTypeId + " WHERE tmClassId = ?  and  cono = ?  ORDER By TmTypeCaption ", myConnection);
+            OleDbCommand myCommand = new OleDbCommand("SELECT  TmTypeCaption,tmje,tmNumber,TmTypePl, TmTypePla,  TmTypeId, TmClassId,TmTypeValue ,TmTypeStop   FROM  " + viewName + " WHERE tmClassId = ?  and  cono = ?  ORDER By TmTypeCaption ", myConnection);
             myCommand.Parameters.AddWithValue("@tmClassId", tmClassId ?? "");
             myCommand.Parameters.AddWithValue("@cono", Convert.ToString(Session["CoNo"]));
 
             // Step size for the up/down links: 1 for classes 61 and 62, 5 for 63, and 0.5 for
             // anything else. ButOk_Click applies the same values per class.
-            string lPlValue = "0.5";
+            string step = "0.5";
             switch (tmClassId)
             {
                 case "61": 
-                    lPlValue = "1"; 
+                    step = "1"; 
                     break;
                 case "62": 
-                    lPlValue = "1";
+                    step = "1";
                     break;
                 case "63": 
-                    lPlValue = "5";
+                    step = "5";
                     break;
             }
             myDataReader = myCommand.ExecuteReader();
@@ -304,10 +304,10 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             while (myDataReader.Read())
             {
                 //---動態加儲存格，並設顯示資料值---//
-                HyperLink tempLabel;
+                HyperLink MoneyBt;
                 // The link text starts at "0" for every row before the amount display is applied.
-                tempLabel = (HyperLink)this.FindControl("HL" + vtmClass + myDataReader["TmTypeCaption"].ToString());
-                tempLabel.Text = "0";
+                MoneyBt = (HyperLink)this.FindControl("HL" + vtmClass + myDataReader["TmTypeCaption"].ToString());
+                MoneyBt.Text = "0";
                 string TmCaption = myDataReader["TmTypeCaption"].ToString();
                 string TmTypeStop = myDataReader["TmTypeStop"].ToString();
                 // Odds are shown with at most three decimals, for example 9.750 as "9.75".
@@ -315,9 +315,9 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
                 HtmlTableCell tempCell = (HtmlTableCell)this.FindControl("TS" + vtmClass + TmCaption);
 
                 //---后台赔率显示---//
-                OTDataMange.PlSetup_Edit_Show(AdminLevel, tempCell, vtmClass + TmCaption, TmTypeStop, TmTypePl, lPlValue);
+                OTDataMange.PlSetup_Edit_Show(AdminLevel, tempCell, vtmClass + TmCaption, TmTypeStop, TmTypePl, step);
                 //---单注最高限额---//
-                OTDataMange.PlSetup_Money_Show(AdminLevel, mGT, tempLabel, vtmClass + TmCaption, myDataReader["tmje"].ToString(), myDataReader["tmNumber"].ToString(), myDataReader["TmTypeId"].ToString(), ltype, pct, lSubShow);
+                OTDataMange.PlSetup_Money_Show(AdminLevel, mGT, MoneyBt, vtmClass + TmCaption, myDataReader["tmje"].ToString(), myDataReader["tmNumber"].ToString(), myDataReader["TmTypeId"].ToString(), ltype, pct, lSubShow);
 
             }
             myDataReader.Close();
@@ -345,7 +345,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
     /// -step). Other levels get the odds as plain text. A stop flag of "1" swaps only the span
     /// class to Show_PlStop.
     /// </summary>
-    private void plValueBrowse(string AdminLevel, string TmCaption, string TmTypeStop, string TmTypePl, string lPlValue)
+    private void plValueBrowse(string AdminLevel, string TmCaption, string TmTypeStop, string TmTypePl, string step)
     {
         try
         {
@@ -356,14 +356,14 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             {
                 if (TmTypeStop == "1")
                 {
-                    // lPlValue is written straight into the JavaScript call, so it must be a plain
+                    // step is written straight into the JavaScript call, so it must be a plain
                     // numeric literal. A step of "0.5" produces addition('X',0.5) and
                     // addition('X',-0.5).
-                    tempCell.InnerHtml = " <table border=0  cellspacing=0 cellpadding=0> <tr> <td ><span id=\"Lab" + TmCaption + "\" class=\"Show_PlStop\">" + TmTypePl + "</span></td><td ><input  id=\"TxtEditPl" + TmCaption + "\" type=\"text\" style=\"WIDTH: 35px\" /></td><td ><A href=\"javascript:addition('" + TmCaption + "'," + lPlValue + ")\"><img src=\"../images/2.gif\" /></A><br /><A href=\"javascript:addition('" + TmCaption + "',-" + lPlValue + ")\"><img src=\"../images/1.gif\" /></A></td></tr></table>";
+                    tempCell.InnerHtml = " <table border=0  cellspacing=0 cellpadding=0> <tr> <td ><span id=\"Lab" + TmCaption + "\" class=\"Show_PlStop\">" + TmTypePl + "</span></td><td ><input  id=\"TxtEditPl" + TmCaption + "\" type=\"text\" style=\"WIDTH: 35px\" /></td><td ><A href=\"javascript:addition('" + TmCaption + "'," + step + ")\"><img src=\"../images/2.gif\" /></A><br /><A href=\"javascript:addition('" + TmCaption + "',-" + step + ")\"><img src=\"../images/1.gif\" /></A></td></tr></table>";
                 }
                 else
                 {
-                    tempCell.InnerHtml = " <table border=0  cellspacing=0 cellpadding=0> <tr> <td ><span id=\"Lab" + TmCaption + "\" class=\"show_Pl\">" + TmTypePl + "</span></td><td ><input  id=\"TxtEditPl" + TmCaption + "\" type=\"text\" style=\"WIDTH: 35px\" /></td><td ><A href=\"javascript:addition('" + TmCaption + "'," + lPlValue + ")\"><img src=\"../images/2.gif\" /></A><br /><A href=\"javascript:addition('" + TmCaption + "',-" + lPlValue + ")\"><img src=\"../images/1.gif\" /></A></td></tr></table>";
+                    tempCell.InnerHtml = " <table border=0  cellspacing=0 cellpadding=0> <tr> <td ><span id=\"Lab" + TmCaption + "\" class=\"show_Pl\">" + TmTypePl + "</span></td><td ><input  id=\"TxtEditPl" + TmCaption + "\" type=\"text\" style=\"WIDTH: 35px\" /></td><td ><A href=\"javascript:addition('" + TmCaption + "'," + step + ")\"><img src=\"../images/2.gif\" /></A><br /><A href=\"javascript:addition('" + TmCaption + "',-" + step + ")\"><img src=\"../images/1.gif\" /></A></td></tr></table>";
                 }
             }
             else
@@ -459,7 +459,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             //---各個欄位----//
             string PlFieldname = "";
             // PlA to PlG stay empty and are passed unchanged into every update call.
-            string PlPK4Value = "";
+            string PlValue = "";
             string PlA = "";
             string PlB = "";
             string PlC = "";
@@ -473,7 +473,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             //---遍取輸入參數，取得賠率資訊，每一欄為一大陣列索引---//
             string SearchStr = WagerTxt.Value;
             // A trailing '#' yields an empty final element, which the check below skips.
-            BallGroup = SearchStr.Split(char.Parse("#"));
+            BallGroup = SearchStr.Split('#');
 
             //---開啟資料庫連線---//
             myConnection.Open();
@@ -483,7 +483,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             string ltype = Request.QueryString["ltype"].ToString();
             // Step size for redisplay. The switch below has no default, so a class id other than
             // 61, 62 or 63 keeps the previous group's value, or 0.5 on the first group.
-            string lPlValue = "0.5";
+            string step = "0.5";
 
             foreach (string BallGroupStr in BallGroup)
             {
@@ -495,7 +495,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
                     BallId = BallGroupStr.Substring(0, BallGroupStr.IndexOf("@"));
                     //---a三星@HLzhe1_A$1.236;@HLzhc1_A$1234---//
                     ItemStr = BallGroupStr.Substring(BallGroupStr.IndexOf("@") + 1);
-                    ItemGroup = ItemStr.Split(char.Parse(";"));
+                    ItemGroup = ItemStr.Split(';');
 
                     //---小阵列索引取得並處理每一個欄位---//
                     foreach (string ItemGroupStr in ItemGroup)
@@ -506,10 +506,10 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
                         if (ItemGroupStr != "") //---@LblaB1_A$0---//
                         {
                             PlFieldname = ItemGroupStr.Substring(0, ItemGroupStr.IndexOf("$"));
-                            PlPK4Value = ItemGroupStr.Substring(ItemGroupStr.IndexOf("$") + 1);
+                            PlValue = ItemGroupStr.Substring(ItemGroupStr.IndexOf("$") + 1);
 
                             //---if success update it---//
-                            if (data.Ot_PlSetup_Update(Session["CoNo"].ToString(), AdminLevel, mGT, BallId, PlFieldname, ltype, PlPK4Value, PlA, PlB, PlC, PlD, PlE, PlF, PlG, ref TmTypeStop))
+                            if (data.Ot_PlSetup_Update(Session["CoNo"].ToString(), AdminLevel, mGT, BallId, PlFieldname, ltype, PlValue, PlA, PlB, PlC, PlD, PlE, PlF, PlG, ref TmTypeStop))
                             {
                                 //---欄位名稱加上類別前綴---//
                                 switch (BallId)
@@ -530,12 +530,12 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
                                 switch (BallId)
                                 {
                                     case "61": 
-                                        lPlValue = "1"; break;
+                                        step = "1"; break;
                                     case "62": 
-                                        lPlValue = "1";
+                                        step = "1";
                                         break;
                                     case "63": 
-                                        lPlValue = "5";
+                                        step = "5";
                                         break;
                                 }
 
@@ -543,7 +543,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
 
                                 // TmTypeStop is declared outside the loop and passed by ref, so
                                 // each call sees the value the previous call left in it.
-                                data.PlSetup_Edit_Show(AdminLevel, tempCell, PlFieldname, TmTypeStop, PlPK4Value, lPlValue);
+                                data.PlSetup_Edit_Show(AdminLevel, tempCell, PlFieldname, TmTypeStop, PlValue, step);
                             }
                         }
                     }
@@ -596,8 +596,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             string f = "TmTypePlA";
 
             string myWhere = "";
-            string tmplfld = "";
-            tmplfld = TmPl;
+            string tmplfld = TmPl;
             switch (vTmType)
             {
                 case "LA":
@@ -714,8 +713,7 @@ public partial class adminZ_WebOter_WebSetup_PlZszl : System.Web.UI.Page
             string f = "TmTypePl";
 
             string myWhere = "";
-            string tmplfld = "";
-            tmplfld =  TmPl;
+            string tmplfld = TmPl;
             switch (vTmType)
             {
                 case "LA":
