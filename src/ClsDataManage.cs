@@ -35,12 +35,12 @@ public class ClsDataManage
     /// links calling addition(caption, +step) and addition(caption, -step). Other levels get the
     /// odds as plain text. A stop flag of "1" shows the span as Show_PlStop.
     /// </summary>
-    public void PlSetup_Edit_Show(string AdminLevel, HtmlTableCell tempCell, string TmCaption, string TmTypeStop, string TmTypePl, string lPlValue)
+    public void PlSetup_Edit_Show(string AdminLevel, HtmlTableCell tempCell, string TmCaption, string TmTypeStop, string TmTypePl, string step)
     {
         if (AdminLevel == "0")
         {
             string spanClass = TmTypeStop == "1" ? "Show_PlStop" : "show_Pl";
-            tempCell.InnerHtml = " <table border=0  cellspacing=0 cellpadding=0> <tr> <td ><span id=\"Lab" + TmCaption + "\" class=\"" + spanClass + "\">" + TmTypePl + "</span></td><td ><input  id=\"TxtEditPl" + TmCaption + "\" type=\"text\" style=\"WIDTH: 35px\" /></td><td ><A href=\"javascript:addition('" + TmCaption + "'," + lPlValue + ")\"><img src=\"../images/2.gif\" /></A><br /><A href=\"javascript:addition('" + TmCaption + "',-" + lPlValue + ")\"><img src=\"../images/1.gif\" /></A></td></tr></table>";
+            tempCell.InnerHtml = " <table border=0  cellspacing=0 cellpadding=0> <tr> <td ><span id=\"Lab" + TmCaption + "\" class=\"" + spanClass + "\">" + TmTypePl + "</span></td><td ><input  id=\"TxtEditPl" + TmCaption + "\" type=\"text\" style=\"WIDTH: 35px\" /></td><td ><A href=\"javascript:addition('" + TmCaption + "'," + step + ")\"><img src=\"../images/2.gif\" /></A><br /><A href=\"javascript:addition('" + TmCaption + "',-" + step + ")\"><img src=\"../images/1.gif\" /></A></td></tr></table>";
         }
         else
         {
