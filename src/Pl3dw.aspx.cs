@@ -253,7 +253,7 @@ public partial class adminZ_WebOter_Pl3dw : System.Web.UI.Page
 
                 bool updated;
 
-           string  ltype = Request.QueryString["ltype"].ToString();
+            string ltype = Request.QueryString["ltype"].ToString();
             string stop = "0";
             string step = "1";
             foreach (string group in groups)

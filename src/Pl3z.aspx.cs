@@ -293,7 +293,6 @@ public partial class adminZ_WebOter_Pl3z : System.Web.UI.Page
             myConnection.Open();
             ClsDataManage cd = new ClsDataManage(Application["TimeZone"].ToString());
             cd.SetMyConnection = myConnection;
-            // This is the odds level from ltype, not the game type, which is held in mGT.
             string ltype = Request.QueryString["ltype"].ToString();//A  B  C D E F G  对应赔率页面
             string stop = "0";
             //赔率设置时该注单状态“正常”
