@@ -226,8 +226,8 @@ public partial class adminZ_WebOter_Pl2z : System.Web.UI.Page
             string itemText = "";
             string caption = "";
             string pl = "";
-            // The offsets plA to plG always go as "0". Only the odds come from the form. stop is
-            // filled by the call and shown as the cell's state.
+            // plA and the offsets plB to plG always go as "0". Only the odds come from the form.
+            // stop is filled by the call and shown as the cell's state.
             string plA = "0";
             string plB = "0";
             string plC = "0";
